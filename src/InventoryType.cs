@@ -1,0 +1,10 @@
+public enum InventoryType
+{
+	Weapon,
+	Ammo,
+	Armor,
+	Health,
+	Magic,
+	Key,
+	Booster
+}

@@ -1,0 +1,10 @@
+public enum LevelState
+{
+	Start,
+	Complete,
+	Exit,
+	GameOver,
+	GameEnd,
+	GameRestart,
+	GameRevival
+}

@@ -1,0 +1,7 @@
+public enum MenuItemState
+{
+	Default,
+	Highlighted,
+	Selected,
+	Disabled
+}

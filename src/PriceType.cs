@@ -1,0 +1,5 @@
+public enum PriceType
+{
+	Money,
+	BlueDiamond
+}

@@ -20,6 +20,9 @@ namespace UnityEngine
 
         public static bool quitRequested;
 
+        // Every live object, in the order they were made.
+        public static IEnumerable<GameObject> AllObjects() { return objects.Where(go => !go.destroyed).ToArray(); }
+
         // Forgets every object and scene, for a new run in the same process.
         public static void Reset()
         {
@@ -134,6 +137,7 @@ namespace UnityEngine
 
         static void Triggers()
         {
+            touching.RemoveWhere(pair => pair.Item1.destroyed || pair.Item2.destroyed);
             List<Collider> all = ActiveColliders().ToList();
             foreach (Collider trigger in all.Where(c => c.isTrigger))
                 foreach (Collider other in all)
@@ -163,15 +167,15 @@ namespace UnityEngine
             {
                 foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
                 foreach (Component c in go.components.ToArray()) DestroyNow(c);
-                if (go.transform.parentRef != null) go.transform.parentRef.children.Remove(go.transform);
-                objects.Remove(go);
+                if (go.transform.parentRef != null) go.transform.parentRef.children.RemoveAll(t => ReferenceEquals(t, go.transform));
+                objects.RemoveAll(o => ReferenceEquals(o, go));
                 go.destroyed = true;
             }
             else if (obj is Component c)
             {
                 if (c is MonoBehaviour mb && mb.awoken) Invoke(mb, "OnDestroy");
+                if (!(c is Transform)) c.gameObject.components.RemoveAll(x => ReferenceEquals(x, c));
                 c.destroyed = true;
-                if (!(c is Transform)) c.gameObject.components.Remove(c);
                 coroutines.RemoveAll(co => co.owner == c);
             }
             else obj.destroyed = true;

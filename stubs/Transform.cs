@@ -22,7 +22,7 @@ namespace UnityEngine
             Vector3 pos = position;
             Quaternion rot = rotation;
             Vector3 scale = lossyScale;
-            if (parentRef != null) parentRef.children.Remove(this);
+            if (parentRef != null) parentRef.children.RemoveAll(t => ReferenceEquals(t, this));
             parentRef = newParent;
             if (newParent != null) newParent.children.Add(this);
             else gameObject.ownScene = SceneManagement.SceneManager.creationScene;

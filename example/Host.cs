@@ -1,0 +1,164 @@
+// The host's part of the engine: it starts a scene, feeds the input device one line at a time and
+// reads back what the screen shows.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Host
+{
+    // Starts a scene as the engine starts the player: the game's statics begin anew, the scene is
+    // built, and its first frame runs.
+    public static void Start(string scene)
+    {
+        EngineHost.Reset();
+        ReloadStatics(typeof(GameManager).Assembly);
+        SceneManager.RegisterScene("GameManager", () => GameScene.Build(scene != "editor"));
+        SceneManager.RegisterScene("Editor", EditorScene.Build);
+        SceneManager.Load(scene == "editor" ? "Editor" : "GameManager");
+        EngineHost.Frame();
+    }
+
+    static Dictionary<FieldInfo, object> initialStatics;
+
+    // The game's static fields go back to the values they had before the first run.
+    static void ReloadStatics(Assembly assembly)
+    {
+        if (initialStatics == null)
+        {
+            initialStatics = new Dictionary<FieldInfo, object>();
+            foreach (Type type in assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+            {
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (!f.IsLiteral && !f.IsInitOnly) initialStatics[f] = f.GetValue(null);
+            }
+        }
+        foreach (KeyValuePair<FieldInfo, object> pair in initialStatics)
+            pair.Key.SetValue(null, pair.Value is Array array ? array.Clone() : pair.Value);
+    }
+
+    public static void Frames(int n)
+    {
+        for (int i = 0; i < n && !EngineHost.quitRequested; i++) EngineHost.Frame();
+    }
+
+    // One input line: held for one frame and released on the next (see the README).
+    public static void Input(string line)
+    {
+        string[] w = line.Trim().Split(' ');
+        switch (w[0])
+        {
+            case "": return;
+            case "wait": Frames(int.Parse(w[1])); return;
+            default: Press(line.Trim()); break;
+        }
+        // The next frame shows what the input changed.
+        Frames(1);
+    }
+
+    static void Press(string line)
+    {
+        string[] w = line.Split(' ');
+        string rest = line.Length > w[0].Length ? line.Substring(w[0].Length + 1) : string.Empty;
+        switch (w[0])
+        {
+            case "axis": InputDevice.axes[string.Join(" ", w, 1, w.Length - 2)] = Num(w[w.Length - 1]); Frames(1); return;
+            case "mouse": InputDevice.mousePosition = new Vector3(Num(w[1]), Num(w[2]), 0); Frames(1); return;
+            case "hold": Hold(rest, true); Frames(1); return;
+            case "release": Hold(rest, false); Frames(1); return;
+            case "down":
+            case "up":
+                InputDevice.mousePosition = new Vector3(Num(w[1]), Num(w[2]), 0);
+                InputDevice.mouseButtons[w.Length > 3 ? int.Parse(w[3]) : 0] = w[0] == "down";
+                Frames(1);
+                return;
+            case "click": Press("down " + rest); Press("up " + rest); return;
+            case "key":
+                foreach (string k in rest.Split('+')) InputDevice.keys.Add(k);
+                Frames(1);
+                foreach (string k in rest.Split('+')) InputDevice.keys.Remove(k);
+                Frames(1);
+                return;
+            case "ui": CallHandler(w[1], w.Length > 2 ? string.Join(" ", w, 2, w.Length - 2) : null); Frames(1); return;
+            case "uiclick": ClickButton(rest); Frames(1); return;
+            case "type": Visible<InputField>().First().text = rest; Frames(1); return;
+            case "pointer": EventSystem.current.pointerOverGameObject = w[1] == "over"; Frames(1); return;
+            default:
+                InputDevice.buttons.Add(line);
+                Frames(1);
+                InputDevice.buttons.Remove(line);
+                Frames(1);
+                return;
+        }
+    }
+
+    static float Num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+    // "hold" keeps a key (by its name, like "left shift") or a button down until "release".
+    static void Hold(string name, bool down)
+    {
+        HashSet<string> set = name.Length > 1 && char.IsUpper(name[0]) ? InputDevice.buttons : InputDevice.keys;
+        if (down) set.Add(name); else set.Remove(name);
+    }
+
+    // What a UI button does: the public handler of that name on the scene's components.
+    static void CallHandler(string method, string arg)
+    {
+        foreach (GameObject go in EngineHost.AllObjects().Where(o => o.activeInHierarchy))
+            foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(false).Where(c => c.gameObject == go))
+            {
+                MethodInfo m = mb.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
+                if (m == null) continue;
+                ParameterInfo[] ps = m.GetParameters();
+                object[] args = ps.Length == 0 ? null : new[] { Convert.ChangeType(arg, ps[0].ParameterType, CultureInfo.InvariantCulture) };
+                object result = m.Invoke(m.IsStatic ? null : mb, args);
+                if (result is System.Collections.IEnumerator routine) mb.StartCoroutine(routine);
+                return;
+            }
+        Console.Error.WriteLine("No handler " + method);
+    }
+
+    static void ClickButton(string label)
+    {
+        foreach (Button b in Visible<Button>())
+        {
+            Text t = b.gameObject.GetComponentInChildren<Text>();
+            if (b.gameObject.name == label || (t != null && t.text == label)) { b.onClick.Invoke(); return; }
+        }
+        Console.Error.WriteLine("No button " + label);
+    }
+
+    static IEnumerable<T> Visible<T>() where T : Behaviour
+    {
+        return EngineHost.AllObjects().Where(go => go.activeInHierarchy).Select(go => go.GetComponent<T>()).Where(c => c != null && c.enabled);
+    }
+
+    // Every visible text, one a line, as "object: text"; menu items say their state.
+    public static List<string> Screen()
+    {
+        Dictionary<GUIText, MenuItemState> states = new Dictionary<GUIText, MenuItemState>();
+        foreach (GUIMenuControl menu in EngineHost.AllObjects().Select(go => go.GetComponent<GUIMenuControl>()).Where(m => m != null))
+            foreach (MenuItem item in menu.menuItems)
+                if (item.text != null) states[item.text] = item.state;
+        List<string> lines = new List<string>();
+        foreach (GameObject go in EngineHost.AllObjects().Where(o => o.activeInHierarchy))
+        {
+            string text = null;
+            GUIText g = go.GetComponent<GUIText>();
+            if (g != null && g.enabled) text = g.text;
+            else if (go.GetComponent<Text>() is Text t && t.enabled) text = t.text;
+            else if (go.GetComponent<InputField>() is InputField f && f.enabled) text = "[" + f.text + "]";
+            if (string.IsNullOrEmpty(text)) continue;
+            string line = go.name + ": " + text.Replace("\n", " / ");
+            if (g != null && states.TryGetValue(g, out MenuItemState s) && s != MenuItemState.Default) line += "  <" + s.ToString().ToLowerInvariant() + ">";
+            lines.Add(line);
+        }
+        return lines;
+    }
+}

@@ -5,9 +5,11 @@ using UnityEngine;
 
 public static class GameScene
 {
+    static Transform inventoryScreen;
+
     static InventoryItem Item(string name, InventoryType type, float price, string info = null)
     {
-        GameObject obj = Kit.Obj("Item", null, -0.2f, 0.5f);
+        GameObject obj = Kit.Obj("Item", inventoryScreen, -0.2f, 0.5f);
         obj.AddComponent<MeshRenderer>();
         obj.AddComponent<GUIText>().text = name;
         return new InventoryItem { name = name, type = type, inventoryObject = obj, price = price, info = info };
@@ -70,6 +72,7 @@ public static class GameScene
         GameObject bar = Kit.Obj("ResourceBar");
         GameObject ui = Kit.Obj("Inventory");
         InventoryControl inv = ui.AddComponent<InventoryControl>();
+        inventoryScreen = ui.transform;
         inv.player = player;
         inv.resourceBar = bar;
         inv.moneyText = Kit.Text("MoneyCount", bar.transform, "0", 0.05f, 0.99f);
@@ -171,8 +174,8 @@ public static class GameScene
         GameObject repair = Kit.Obj("Repair");
         RepairControl rc = repair.AddComponent<RepairControl>();
         rc.priceColor = new Color(1, 0.8f, 0.2f);
-        rc.guiObject = Kit.Obj("RepairWindow", repair.transform);
-        Kit.Text("RepairTitle", rc.guiObject.transform, "Repair", 0.4f, 0.7f);
+        rc.guiObject = repair;
+        Kit.Text("RepairTitle", repair.transform, "Repair", 0.4f, 0.7f);
         rc.menu = Kit.Menu("MenuItems", repair.transform, true, 0.4f, 0.6f, 0.06f, "Basic=Repair 25%", "Medium=Repair 50%", "Full=Repair 100%", "Back", "Diamonds=More Diamonds");
         foreach (MenuItem item in rc.menu.menuItems)
         {
@@ -183,8 +186,8 @@ public static class GameScene
 
         GameObject bank = Kit.Obj("Bank");
         StoreControl store = bank.AddComponent<StoreControl>();
-        store.guiObject = Kit.Obj("BankWindow", bank.transform);
-        Kit.Text("BankTitle", store.guiObject.transform, "Bank", 0.4f, 0.7f);
+        store.guiObject = bank;
+        Kit.Text("BankTitle", bank.transform, "Bank", 0.4f, 0.7f);
         store.menu = Kit.Menu("BankMenu", bank.transform, true, 0.4f, 0.3f, 0.05f, "Back");
 
         // Messages.

@@ -24,6 +24,8 @@ public static class GameScene
     {
         GameObject model = Kit.Obj(name, owner, 0.4f, 1.2f, 0.3f);
         model.AddComponent<MeshRenderer>();
+        model.AddComponent<Animator>();
+        model.AddComponent<WeaponAnimator>();
         GameObject shot = Kit.Obj(name + " Shot", model.transform, 0, 0, 0.5f);
         shot.SetActive(false);
         shot.AddComponent<WeaponShot>().mask = LayerMask.GetMask(mask.Split(','));
@@ -50,6 +52,7 @@ public static class GameScene
         p.AddComponent<PlayerInput>();
         p.AddComponent<MoveControl>().colliderMask = LayerMask.GetMask("Default");
         WeaponControl weapon = p.AddComponent<WeaponControl>();
+        weapon.animate = true;
         player.weapon = weapon;
         game.player = player;
         GameWeapon sword = Weapon(p.transform, "Knight Sword", 2, 0, "Default");
@@ -285,7 +288,7 @@ public static class GameScene
         shot.AddComponent<WeaponShot>().mask = LayerMask.GetMask("Default", "Player");
         w.weapons = new[] { new GameWeapon { name = "Sword", shot = shot, enabled = true, melee = true, range = 3, shotMax = 100, shotCount = 100, shotStartTime = 0.5f, shotEndTime = 0.2f, damage = new WeaponDamage { minValue = 5, maxValue = 10 } } };
         w.armors = new GameArmor[0];
-        e.AddComponent<MoveControl>().colliderMask = LayerMask.GetMask("Default", "Floor");
+        e.AddComponent<MoveControl>().colliderMask = LayerMask.GetMask("Default", "Floor", "Player");
         e.AddComponent<Animator>();
         e.AddComponent<EnemyAnimator>();
         e.AddComponent<ScoreControl>().scoreType = ScoreType.Enemy;

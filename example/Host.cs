@@ -85,8 +85,8 @@ public static class Host
                 foreach (string k in rest.Split('+')) InputDevice.keys.Remove(k);
                 Frames(1);
                 return;
-            case "ui": CallHandler(w[1], w.Length > 2 ? string.Join(" ", w, 2, w.Length - 2) : null); Frames(1); return;
-            case "uiclick": ClickButton(rest); Frames(1); return;
+            case "ui": Deliver(() => CallHandler(w[1], w.Length > 2 ? string.Join(" ", w, 2, w.Length - 2) : null)); return;
+            case "uiclick": Deliver(() => ClickButton(rest)); return;
             case "type": Visible<InputField>().First().text = rest; Frames(1); return;
             case "pointer": EventSystem.current.pointerOverGameObject = w[1] == "over"; Frames(1); return;
             default:
@@ -96,6 +96,14 @@ public static class Host
                 Frames(1);
                 return;
         }
+    }
+
+    // A UI click reaches the scene through its event system, or at once where there is none.
+    static void Deliver(Action click)
+    {
+        if (EventSystem.current != null && EventSystem.current.gameObject.activeInHierarchy) EventSystem.current.clicks.Enqueue(click);
+        else click();
+        Frames(1);
     }
 
     static float Num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }

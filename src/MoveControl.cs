@@ -8,8 +8,9 @@ public class MoveControl : MonoBehaviour
 
 	/// <summary>
 	/// Moves by speed * speedMove * Time.deltaTime unless a collider of the mask stands in that
-	/// step. The step is tested from half a unit above the object's base, so the floor it stands on
-	/// does not stop it.
+	/// step. The step is tested from half a unit above the object's base and half a unit further,
+	/// so the floor it stands on does not stop a level step but does stop it from sinking, and it
+	/// keeps that far from walls.
 	/// </summary>
 	public virtual void Run(Vector3 speed, float speedMove)
 	{
@@ -19,7 +20,7 @@ public class MoveControl : MonoBehaviour
 		{
 			return;
 		}
-		if (!Physics.Raycast(transform.position + Vector3.up * 0.5f, step, out hit, step.magnitude, colliderMask))
+		if (!Physics.Raycast(transform.position + Vector3.up * 0.5f, step, out hit, step.magnitude + 0.5f, colliderMask))
 		{
 			transform.position += step;
 		}

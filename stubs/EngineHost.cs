@@ -80,7 +80,14 @@ namespace UnityEngine
             bool more;
             try { more = co.routine.MoveNext(); }
             catch (Exception e) { Debug.LogError(e); more = false; }
-            if (!more) { co.done = true; return; }
+            if (!more)
+            {
+                co.done = true;
+                // A coroutine waiting for this one goes on at once, as in the engine.
+                foreach (Coroutine waiting in coroutines.ToArray())
+                    if (waiting.waitFor == co && !waiting.done) Step(waiting);
+                return;
+            }
             co.waitFor = co.routine.Current as Coroutine;
         }
 

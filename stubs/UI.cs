@@ -31,13 +31,17 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
-    public class EventSystem : Behaviour
+    // The event system delivers the UI clicks that the host queues during its Update, as the
+    // engine's does.
+    public class EventSystem : MonoBehaviour
     {
         public static EventSystem current;
         // The host says whether the pointer is over a UI element.
         public bool pointerOverGameObject;
+        public readonly Queue<Action> clicks = new Queue<Action>();
 
         public EventSystem() { current = this; }
         public bool IsPointerOverGameObject() { return pointerOverGameObject; }
+        void Update() { while (clicks.Count > 0) clicks.Dequeue()(); }
     }
 }

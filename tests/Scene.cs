@@ -32,11 +32,11 @@ public static class Scene
 
     public static T Find<T>() where T : Component
     {
-        return EngineHost.AllObjects().Select(go => go.GetComponent<T>()).First(c => c != null);
+        return EngineHost.AllObjects().Where(go => go.activeInHierarchy).Select(go => go.GetComponent<T>()).First(c => c != null);
     }
 
     public static GameObject Object(string name)
     {
-        return EngineHost.AllObjects().First(go => go.name == name);
+        return EngineHost.AllObjects().OrderBy(go => go.activeInHierarchy ? 0 : 1).First(go => go.name == name);
     }
 }

@@ -201,7 +201,6 @@ public static class GameScene
         msg.msgTile = Kit.Text("MessageTitle", msg.msgObject.transform, string.Empty, 0.4f, 0.5f);
         msg.msgText = Kit.Text("MessageText", msg.msgObject.transform, string.Empty, 0.4f, 0.45f);
         msg.msgBack = Kit.Text("MessageBack", msg.msgObject.transform, string.Empty, 0.38f, 0.52f);
-        msg.msgBack.enabled = false;
         GameObject area = Kit.Obj("AreaName", msgRoot.transform);
         msg.msgName = Kit.Text("AreaTitle", area.transform, string.Empty, 0.4f, 0.2f);
         msg.msgDungeon = Kit.Text("AreaDungeon", area.transform, string.Empty, 0.4f, 0.17f);

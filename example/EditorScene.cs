@@ -47,6 +47,8 @@ public static class EditorScene
         EditorFileDialog dialog = dialogObject.AddComponent<EditorFileDialog>();
         editor.fileDialog = dialog;
         dialog.fileFilter = "*.lvl";
+        dialog.fileName = string.Empty;
+        dialog.filePath = string.Empty;
         dialog.uiDialog = Kit.Obj("Dialog", canvas.transform);
         dialog.uiTile = Kit.Obj("DialogTitle", dialog.uiDialog.transform).AddComponent<Text>();
         dialog.uiFileList = Kit.Obj("FileList", dialog.uiDialog.transform);

@@ -26,6 +26,11 @@ namespace UnityEngine
         // Forgets every object and scene, for a new run in the same process.
         public static void Reset()
         {
+            foreach (GameObject go in objects)
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             objects.Clear(); coroutines.Clear(); pendingDestroy.Clear(); touching.Clear();
             SceneManager.scenes.Clear(); SceneManager.pending.Clear();
             Analytics.Analytics.events.Clear(); Social.reported.Clear(); Debug.errors.Clear();

@@ -282,10 +282,19 @@ public static class GameScene
         e.SetActive(false);
         e.AddComponent<EnemyControl>();
         WeaponControl w = e.AddComponent<WeaponControl>();
-        GameObject shot = Kit.Obj("Claw Shot", e.transform, 0, 1.2f, 0.6f);
-        shot.SetActive(false);
-        shot.AddComponent<WeaponShot>().mask = LayerMask.GetMask("Default", "Player");
-        w.weapons = new[] { new GameWeapon { name = "Sword", shot = shot, enabled = true, melee = true, range = 3, shotMax = 100, shotCount = 100, shotStartTime = 0.5f, shotEndTime = 0.2f, damage = new WeaponDamage { minValue = 5, maxValue = 10 } } };
+        GameObject claw = Kit.Obj("Claw Shot", e.transform, 0, 1.2f, 0.6f);
+        GameObject arrow = Kit.Obj("Bone Arrow", e.transform, 0, 1.2f, 0.6f);
+        foreach (GameObject shot in new[] { claw, arrow })
+        {
+            shot.SetActive(false);
+            shot.AddComponent<WeaponShot>().mask = LayerMask.GetMask("Default", "Player");
+        }
+        e.GetComponent<EnemyControl>().rangeAttack = 8;
+        w.weapons = new[]
+        {
+            new GameWeapon { name = "Claw", shot = claw, enabled = true, melee = true, range = 3, shotMax = 100, shotCount = 100, shotStartTime = 0.5f, shotEndTime = 0.2f, damage = new WeaponDamage { minValue = 5, maxValue = 10 } },
+            new GameWeapon { name = "Bone Bow", shot = arrow, enabled = true, ranged = true, range = 10, speed = 15, shotMax = 100, shotCount = 100, shotStartTime = 0.5f, shotEndTime = 0.5f, damage = new WeaponDamage { minValue = 2, maxValue = 4 } }
+        };
         w.armors = new GameArmor[0];
         e.AddComponent<MoveControl>().colliderMask = LayerMask.GetMask("Default", "Floor", "Player");
         e.AddComponent<Animator>();

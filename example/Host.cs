@@ -17,6 +17,7 @@ public static class Host
     public static void Start(string scene)
     {
         EngineHost.Reset();
+        InputDevice.mousePosition = new Vector3(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2, 0);
         ReloadStatics(typeof(GameManager).Assembly);
         SceneManager.RegisterScene("GameManager", () => GameScene.Build(scene != "editor"));
         SceneManager.RegisterScene("Editor", EditorScene.Build);

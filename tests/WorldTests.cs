@@ -63,10 +63,16 @@ public class WorldTests
         Assert.Equal(LayerMask.NameToLayer("Default"), enemy.gameObject.layer);
         Assert.True(enemy.GetComponent<Renderer>().enabled);
 
-        Player.transform.position = new Vector3(0, 0, 14);
+        Player.transform.position = new Vector3(0, 0, 12);
         Scene.Input("wait 300");
+        Assert.True(enemy.transform.position.z < 22);
+        Assert.Equal(1, enemy.weapon.weaponIndex);
         Assert.True(Player.GetLife() < 100);
-        Assert.True(enemy.transform.position.z < 18);
+        Player.transform.position = enemy.transform.position + new Vector3(0, 0, -2);
+        Scene.Input("wait 100");
+        Assert.Equal(0, enemy.weapon.weaponIndex);
+        enemy.AddDamage(new WeaponDamage());
+        Assert.True(enemy.GetComponent<Animator>().GetBool("Wound"));
 
         Player.life = 0;
         Vector3 near = enemy.transform.position;
@@ -216,6 +222,23 @@ public class WorldTests
         Assert.Equal(1, EnemyControl.activeEnemyCount);
         Object.DestroyImmediate(enemy.gameObject);
         Assert.Equal(0, EnemyControl.activeEnemyCount);
+    }
+
+    [Fact]
+    public void AnEnemyThatCannotSeeItsTargetTurnsAsideAtAWall()
+    {
+        Scene.Start();
+        EnemyControl enemy = SpawnEnemy(new Vector3(0, 0, -3));
+        Scene.Input("wait 1");
+        enemy.Activate(1);
+        enemy.UpdateViewPosition();
+        enemy.SetTarget(new Vector3(0, 0, -20), 0);
+        Quaternion before = enemy.transform.rotation;
+        enemy.transform.rotation = Quaternion.LookRotation(new Vector3(0, 0, -1));
+        enemy.MoveToTarget(true);
+        Assert.True(enemy.isCollideForward);
+        Assert.NotEqual(Quaternion.LookRotation(new Vector3(0, 0, -1)), enemy.transform.rotation);
+        Assert.Equal(new Vector3(0, 0, -3), enemy.transform.position);
     }
 
     [Fact]

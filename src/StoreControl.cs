@@ -15,8 +15,6 @@ public class StoreControl : MonoBehaviour
 	internal static StoreControl control;
 	[NonSerialized]
 	internal static GameObject parentControl;
-	[NonSerialized]
-	internal static string callName;
 
 	public static void ResetStats()
 	{
@@ -24,12 +22,12 @@ public class StoreControl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the bank and hides the screen it was opened from; "Back" shows that screen again.
+	/// Shows the bank and hides the screen it was opened from ("Inventory", "Repair"); "Back" shows
+	/// that screen again.
 	/// </summary>
 	public static void Activate(GameObject parent, bool show, string from)
 	{
 		parentControl = parent;
-		callName = from;
 		control.Show(show);
 	}
 

@@ -74,7 +74,8 @@ namespace UnityEngine
             foreach (Component c in go.components.ToArray()) AwakeComponent(c);
             foreach (Transform child in go.transform.children.ToArray()) AwakeHierarchy(child.gameObject);
         }
-        internal static void StopCoroutinesIn(GameObject go)
+        // Coroutines stop when their object is deactivated.
+        internal static void StopInactiveCoroutines()
         {
             coroutines.RemoveAll(co => !co.owner.gameObject.activeInHierarchy);
         }
@@ -233,7 +234,7 @@ namespace UnityEngine
         {
             for (Type t = type; t != null && t != typeof(Object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                    if (!f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
                         yield return f;
         }
 

@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -96,7 +95,7 @@ namespace UnityEngine
             bool wasActive = activeInHierarchy;
             m_Active = value;
             if (!wasActive && activeInHierarchy) EngineHost.AwakeHierarchy(this);
-            if (wasActive && !activeInHierarchy) EngineHost.StopCoroutinesIn(this);
+            if (wasActive && !activeInHierarchy) EngineHost.StopInactiveCoroutines();
         }
         public bool CompareTag(string t) { return tag == t; }
 

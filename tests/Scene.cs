@@ -1,6 +1,7 @@
 // Helpers for the tests: a scene started by the example's host, in its own save folder.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -12,6 +13,7 @@ public static class Scene
 {
     public static void Start(string scene = "game")
     {
+        CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Host.Start(scene);
     }

@@ -89,7 +89,7 @@ public static class Host
             case "ui": Deliver(() => CallHandler(w[1], w.Length > 2 ? string.Join(" ", w, 2, w.Length - 2) : null)); return;
             case "uiclick": Deliver(() => ClickButton(rest)); return;
             case "type": Visible<InputField>().First().text = rest; Frames(1); return;
-            case "pointer": EventSystem.current.pointerOverGameObject = w[1] == "over"; Frames(1); return;
+            case "pointer": if (EventSystem.current != null) EventSystem.current.pointerOverGameObject = w[1] == "over"; Frames(1); return;
             default:
                 InputDevice.buttons.Add(line);
                 Frames(1);

@@ -5,11 +5,9 @@ using UnityEngine;
 
 public static class GameScene
 {
-    static Transform inventoryScreen;
-
-    static InventoryItem Item(string name, InventoryType type, float price, string info = null)
+    static InventoryItem Item(Transform screen, string name, InventoryType type, float price, string info = null)
     {
-        GameObject obj = Kit.Obj("Item", inventoryScreen, -0.2f, 0.5f);
+        GameObject obj = Kit.Obj("Item", screen, -0.2f, 0.5f);
         obj.AddComponent<MeshRenderer>();
         obj.AddComponent<GUIText>().text = name;
         return new InventoryItem { name = name, type = type, inventoryObject = obj, price = price, info = info };
@@ -75,7 +73,6 @@ public static class GameScene
         GameObject bar = Kit.Obj("ResourceBar");
         GameObject ui = Kit.Obj("Inventory");
         InventoryControl inv = ui.AddComponent<InventoryControl>();
-        inventoryScreen = ui.transform;
         inv.player = player;
         inv.resourceBar = bar;
         inv.moneyText = Kit.Text("MoneyCount", bar.transform, "0", 0.05f, 0.99f);
@@ -134,25 +131,25 @@ public static class GameScene
         inv.gameInterface = Kit.Obj("GameInterface");
         inv.selectedObject = new InventoryObject { itemIndex = -1, cellIndex = 0 };
 
-        InventoryItem knightSword = Item("Knight Sword", InventoryType.Weapon, 50, null);
+        InventoryItem knightSword = Item(ui.transform, "Knight Sword", InventoryType.Weapon, 50, null);
         knightSword.weaponIndex = 0; knightSword.weaponAmmo = 40; knightSword.unlockLevel = 1;
-        InventoryItem shortBow = Item("Short Bow", InventoryType.Weapon, 40);
+        InventoryItem shortBow = Item(ui.transform, "Short Bow", InventoryType.Weapon, 40);
         shortBow.weaponIndex = 1; shortBow.isBow = true; shortBow.unlockLevel = 1;
-        InventoryItem arrow = Item("Arrow", InventoryType.Ammo, 1);
+        InventoryItem arrow = Item(ui.transform, "Arrow", InventoryType.Ammo, 1);
         arrow.weaponIndex = 1; arrow.isBowAmmo = true; arrow.maxQuantity = 30; arrow.equipIndex = 2;
-        InventoryItem magicStaff = Item("Magic Staff", InventoryType.Weapon, 5);
+        InventoryItem magicStaff = Item(ui.transform, "Magic Staff", InventoryType.Weapon, 5);
         magicStaff.weaponIndex = 2; magicStaff.priceType = PriceType.BlueDiamond; magicStaff.unlockLevel = 2;
-        InventoryItem lifePotion = Item("Life Potion Vial", InventoryType.Health, 10, "Adds 20 point of life");
+        InventoryItem lifePotion = Item(ui.transform, "Life Potion Vial", InventoryType.Health, 10, "Adds 20 point of life");
         lifePotion.health = 20; lifePotion.maxQuantity = 5;
-        InventoryItem magicPotion = Item("Magic Potion Vial", InventoryType.Magic, 10, "Adds 20 point of magic");
+        InventoryItem magicPotion = Item(ui.transform, "Magic Potion Vial", InventoryType.Magic, 10, "Adds 20 point of magic");
         magicPotion.magic = 20; magicPotion.maxQuantity = 5;
-        InventoryItem oldKey = Item("Old Key", InventoryType.Key, 5, "Use it to open door");
+        InventoryItem oldKey = Item(ui.transform, "Old Key", InventoryType.Key, 5, "Use it to open door");
         oldKey.keyIndex = 1; oldKey.maxQuantity = 3;
-        InventoryItem booster = Item("Power Warrior Potion", InventoryType.Booster, 1);
+        InventoryItem booster = Item(ui.transform, "Power Warrior Potion", InventoryType.Booster, 1);
         booster.bonus = 2; booster.priceType = PriceType.BlueDiamond;
-        InventoryItem roundShield = Item("Round Shield", InventoryType.Armor, 30);
+        InventoryItem roundShield = Item(ui.transform, "Round Shield", InventoryType.Armor, 30);
         roundShield.armorIndex = 0; roundShield.equipIndex = 1;
-        InventoryItem kiteShield = Item("Kite Shield", InventoryType.Armor, 60);
+        InventoryItem kiteShield = Item(ui.transform, "Kite Shield", InventoryType.Armor, 60);
         kiteShield.armorIndex = 0; kiteShield.equipIndex = 1; kiteShield.unlockLevel = 3;
         inv.items = new[] { new InventoryItem { name = string.Empty }, knightSword, shortBow, arrow, magicStaff, lifePotion, magicPotion, oldKey, booster, roundShield, kiteShield };
         inv.meleeShop = new[] { Slot(1, 1) };

@@ -15,7 +15,6 @@ public class GameManager : MonoBehaviour
 	[NonSerialized]
 	public static GameManager game;
 	internal float timer;
-	private float bonusTime;
 	private bool loaded;
 	private int basePower;
 	private int baseStrength;
@@ -74,17 +73,17 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
+		int seconds;
 		if (!loaded)
 		{
 			loaded = true;
 			InventoryControl.LoadInventory();
 		}
+		seconds = GameUtils.FloatToInt(timer);
 		timer += Time.deltaTime;
-		bonusTime += Time.deltaTime;
-		if (bonusTime >= 1)
+		if (GameUtils.FloatToInt(timer) > seconds)
 		{
-			bonusTime -= 1;
-			UpdateBonuses(1);
+			UpdateBonuses(GameUtils.FloatToInt(timer) - seconds);
 		}
 		if (Input.GetButtonUp("Inventory"))
 		{

@@ -1,7 +1,6 @@
 // The level editor scene ("Editor"), as its scene file would lay it out. The editor camera looks
 // down on the level from above: a world unit is 18 pixels and the screen centre (640, 360) is the
 // origin. The object camera looks down the same way on the palette at x = 1000.
-using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -25,8 +24,6 @@ public static class EditorScene
         GameObject levelObject = Kit.Obj("Level");
         EditorLevel level = levelObject.AddComponent<EditorLevel>();
         editor.level = level;
-        level.filePath = Path.Combine(Application.persistentDataPath, "Levels");
-        Directory.CreateDirectory(level.filePath);
         level.level = Kit.Obj("LevelObjects", levelObject.transform);
         level.level.tag = "ObjectList";
         level.templateMaterials = new Material[6];
@@ -35,11 +32,11 @@ public static class EditorScene
         level.objectList.tag = "ObjectList";
         Transform floors = List(level.objectList, "Floors"), walls = List(level.objectList, "Walls");
         Transform items = List(level.objectList, "Items"), enemies = List(level.objectList, "Enemies");
-        Palette(floors, "Floor", 0, new Vector3(5, 1, 5), -0.5f, "Floor", "Untagged", true);
-        Palette(walls, "Wall", 0, new Vector3(5, 3, 1), 1.5f, "Default", "Wall", false);
-        Palette(items, "PlayerStart", -5, new Vector3(1, 2, 1), 1, "Default", "Untagged", false);
-        Palette(items, "Chest", 5, new Vector3(1, 1, 1), 0.5f, "Default", "Untagged", false);
-        Palette(enemies, "Skeleton", 0, new Vector3(1, 2, 1), 1, "Default", "Enemy", false);
+        Palette(floors, "Floor", 0, new Vector3(5, 0.25f, 5), "Floor", "Untagged", true);
+        Palette(walls, "Wall", 0, new Vector3(5, 3, 1), "Default", "Wall", false);
+        Palette(items, "PlayerStart", -5, new Vector3(1, 2, 1), "Default", "Untagged", false);
+        Palette(items, "Chest", 5, new Vector3(1, 1, 1), "Default", "Untagged", false);
+        Palette(enemies, "Skeleton", 0, new Vector3(1, 2, 1), "Default", "Enemy", false);
 
         GameObject canvas = Kit.Obj("Canvas");
         Kit.Obj("TextInfo", canvas.transform).AddComponent<Text>();
@@ -84,11 +81,14 @@ public static class EditorScene
         return list.transform;
     }
 
-    static void Palette(Transform list, string name, float x, Vector3 size, float cy, string layer, string tag, bool floor)
+    // An object stands on its height: a floor's origin is its top, so its height is its thickness;
+    // another object's origin is its centre, half its size above what it stands on.
+    static void Palette(Transform list, string name, float x, Vector3 size, string layer, string tag, bool floor)
     {
         GameObject go = Kit.Block(name, list, new Vector3(x, 0, 0), size, layer, tag);
-        go.GetComponent<BoxCollider>().center = new Vector3(0, cy, 0);
+        if (floor) go.GetComponent<BoxCollider>().center = new Vector3(0, -size.y / 2, 0);
         EditorObject eo = go.AddComponent<EditorObject>();
         eo.floor = floor;
+        eo.height = floor ? size.y : size.y / 2;
     }
 }

@@ -30,14 +30,13 @@ public static class GameScene
         return new GameWeapon { name = name, weapon = model, shot = shot, range = range, speed = speed };
     }
 
-    public static void Build() { Build(true); }
-
     public static void Build(bool withLevel)
     {
         LayerMask.NameToLayer("Floor");
         LayerMask.NameToLayer("Player");
         LayerMask.NameToLayer("Hidden");
         GameManager game = Kit.Obj("GameManager").AddComponent<GameManager>();
+        game.gameObject.AddComponent<AnalyticsControl>();
         game.version = "1.0";
         game.dungeonTiles = new[] { 0, 1, 2, 3, 4, 5 };
 
@@ -85,7 +84,7 @@ public static class GameScene
         inv.healthText = Kit.Text("PlayerHealth", bar.transform, "0", 0.5f, 0.99f);
         inv.magicText = Kit.Text("PlayerMagic", bar.transform, "0", 0.6f, 0.99f);
         inv.title = Kit.Text("Title", ui.transform, "Inventory", 0.45f, 0.95f);
-        inv.shopMenu = Kit.Menu("ShopMenu", ui.transform, false, 0.05f, 0.88f, 0.13f, "Melee", "Ranged", "Magic", "Items", "Armor", "Inventory");
+        inv.shopMenu = Kit.Menu("ShopMenu", ui.transform, false, 0.05f, 0.88f, 0.13f, "Inventory", "Melee", "Ranged", "Magic", "Items", "Armor");
         inv.menu = Kit.Menu("Menu", ui.transform, true, 0.85f, 0.6f, 0.05f, "Buy", "Sell", "Equip", "Repair", "Diamonds=More Diamonds");
         inv.newCounts = new GUIText[6];
         for (int i = 0; i < 6; i++) inv.newCounts[i] = Kit.Text("New" + i, ui.transform, string.Empty, 0.1f + i * 0.13f, 0.91f);
@@ -136,7 +135,7 @@ public static class GameScene
         InventoryItem shortBow = Item(ui.transform, "Short Bow", InventoryType.Weapon, 40);
         shortBow.weaponIndex = 1; shortBow.isBow = true; shortBow.unlockLevel = 1;
         InventoryItem arrow = Item(ui.transform, "Arrow", InventoryType.Ammo, 1);
-        arrow.weaponIndex = 1; arrow.isBowAmmo = true; arrow.maxQuantity = 30; arrow.equipIndex = 2;
+        arrow.isBowAmmo = true; arrow.maxQuantity = 30; arrow.equipIndex = 2;
         InventoryItem magicStaff = Item(ui.transform, "Magic Staff", InventoryType.Weapon, 5);
         magicStaff.weaponIndex = 2; magicStaff.priceType = PriceType.BlueDiamond; magicStaff.unlockLevel = 2;
         InventoryItem lifePotion = Item(ui.transform, "Life Potion Vial", InventoryType.Health, 10, "Adds 20 point of life");
@@ -348,6 +347,7 @@ public static class GameScene
     static PortalControl Portal(Transform section, string name, Vector3 pos, Vector3 exit, float angle)
     {
         GameObject go = Kit.Obj(name, section, pos.x, pos.y, pos.z);
+        go.layer = LayerMask.NameToLayer("Ignore Raycast");
         Kit.Box(go, 2, 3, 1, 1.5f).isTrigger = true;
         PortalControl portal = go.AddComponent<PortalControl>();
         portal.objectPosition = exit;

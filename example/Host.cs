@@ -86,9 +86,22 @@ public static class Host
                 foreach (string k in rest.Split('+')) InputDevice.keys.Remove(k);
                 Frames(1);
                 return;
-            case "ui": Deliver(() => CallHandler(w[1], w.Length > 2 ? string.Join(" ", w, 2, w.Length - 2) : null)); return;
+            case "ui": Deliver(() => CallHandler(w[1], w.Skip(2).ToArray())); return;
             case "uiclick": Deliver(() => ClickButton(rest)); return;
-            case "type": Visible<InputField>().First().text = rest; Frames(1); return;
+            case "type":
+                InputField field = Visible<InputField>().FirstOrDefault();
+                if (field != null) field.text = rest; else Console.Error.WriteLine("No input field for " + rest);
+                Frames(1);
+                return;
+            case "touch":
+                // A touch that ends on this frame, with the mouse at the same point.
+                InputDevice.mousePosition = new Vector3(Num(w[1]), Num(w[2]), 0);
+                InputDevice.touchSupported = true;
+                InputDevice.touches.Add(new Touch { position = new Vector2(Num(w[1]), Num(w[2])), phase = TouchPhase.Ended });
+                Frames(1);
+                InputDevice.touches.Clear();
+                InputDevice.touchSupported = false;
+                return;
             case "pointer": if (EventSystem.current != null) EventSystem.current.pointerOverGameObject = w[1] == "over"; Frames(1); return;
             default:
                 InputDevice.buttons.Add(line);
@@ -116,17 +129,30 @@ public static class Host
         if (down) set.Add(name); else set.Remove(name);
     }
 
-    // What a UI button does: the public handler of that name on the scene's components.
-    static void CallHandler(string method, string arg)
+    // What a UI button does: the public handler of that name on the scene's components. The words
+    // fill its parameters in order, the last one taking the rest.
+    static void CallHandler(string method, string[] words)
     {
-        foreach (GameObject go in EngineHost.AllObjects().Where(o => o.activeInHierarchy))
+        foreach (GameObject go in EngineHost.AllObjects().OrderBy(o => o.activeInHierarchy ? 0 : 1))
             foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(false).Where(c => c.gameObject == go))
             {
                 MethodInfo m = mb.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
                 if (m == null) continue;
                 ParameterInfo[] ps = m.GetParameters();
-                object[] args = ps.Length == 0 ? null : new[] { Convert.ChangeType(arg, ps[0].ParameterType, CultureInfo.InvariantCulture) };
-                object result = m.Invoke(m.IsStatic ? null : mb, args);
+                object[] args = new object[ps.Length];
+                try
+                {
+                    for (int i = 0; i < ps.Length; i++)
+                        args[i] = Convert.ChangeType(i < ps.Length - 1 ? words[i] : string.Join(" ", words.Skip(i)), ps[i].ParameterType, CultureInfo.InvariantCulture);
+                }
+                catch (Exception e) when (e is FormatException || e is InvalidCastException || e is IndexOutOfRangeException)
+                {
+                    Console.Error.WriteLine("Wrong arguments for " + method + ": " + string.Join(" ", words));
+                    return;
+                }
+                object result;
+                try { result = m.Invoke(m.IsStatic ? null : mb, args); }
+                catch (TargetInvocationException e) { Debug.LogError(e.InnerException); return; }
                 if (result is System.Collections.IEnumerator routine) mb.StartCoroutine(routine);
                 return;
             }

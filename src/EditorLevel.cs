@@ -24,6 +24,15 @@ public class EditorLevel : MonoBehaviour
 	[NonSerialized]
 	public static bool ignoreEnemies;
 
+	/// <summary>
+	/// The level files are kept in "Levels" under the persistent data folder.
+	/// </summary>
+	public virtual void Awake()
+	{
+		filePath = Path.Combine(Application.persistentDataPath, "Levels");
+		Directory.CreateDirectory(filePath);
+	}
+
 	public virtual GameObject CloneObject(GameObject obj)
 	{
 		GameObject clone = Instantiate(obj, obj.transform.position, obj.transform.rotation);
@@ -88,6 +97,10 @@ public class EditorLevel : MonoBehaviour
 	{
 		List<string> lines = new List<string>();
 		Transform t;
+		if (name == string.Empty)
+		{
+			return;
+		}
 		lines.Add(wallTemplateIndex + ";" + levelTemplateIndex);
 		for (int i = 0; i < level.transform.childCount; i++)
 		{
@@ -97,7 +110,6 @@ public class EditorLevel : MonoBehaviour
 				lines.Add(string.Join(";", t.gameObject.name, ToStr(t.position.x), ToStr(t.position.y), ToStr(t.position.z), ToStr(t.eulerAngles.y)));
 			}
 		}
-		Directory.CreateDirectory(filePath);
 		File.WriteAllLines(Path.Combine(filePath, name), lines);
 	}
 

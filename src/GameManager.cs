@@ -93,6 +93,7 @@ public class GameManager : MonoBehaviour
 
 	public virtual void OnApplicationQuit()
 	{
+		InventoryControl.UpdateInventory();
 		InventoryControl.SaveInventory();
 		player.weapon.Save();
 		GameFiles.Save();

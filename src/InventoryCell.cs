@@ -18,7 +18,6 @@ public class InventoryCell
 	public GUIText repairText;
 	public GUIText nameText;
 	public GUIText infoText;
-	internal int index;
 	internal GameObject itemObject;
 
 	static void SetText(GUIText t, string s)
@@ -32,7 +31,6 @@ public class InventoryCell
 
 	public virtual void Init(int i)
 	{
-		index = i;
 		Clear();
 	}
 

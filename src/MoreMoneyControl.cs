@@ -120,6 +120,11 @@ public class MoreMoneyControl : MonoBehaviour
   {
   	Init ();
   }
+
+  public virtual void OnDestroy ()
+  {
+  	needInit = true;
+  }
   
   public virtual void Update ()
   {

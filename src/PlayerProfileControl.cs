@@ -21,6 +21,7 @@ public class PlayerProfileControl : MonoBehaviour
 		for (int i = 0; i < achievements.Length; i++)
 		{
 			achievements[i].Init();
+			achievements[i].rewardIndex = GameFiles.GetInt("achievement" + i + ".rewardIndex", -1);
 		}
 	}
 
@@ -72,6 +73,7 @@ public class PlayerProfileControl : MonoBehaviour
 				InventoryControl.AddMoney(a.GetMoney());
 				InventoryControl.AddXP(a.GetExperience());
 				a.UpdateReward();
+				GameFiles.SetInt("achievement" + i + ".rewardIndex", a.rewardIndex);
 				a.Show(true);
 				UpdateNewCollectCount();
 			}

@@ -206,10 +206,10 @@ public class RepairControl : MonoBehaviour
 			prefix.text = "E"; // Diamond
 		}
 		amount =  t.Find("Price").GetComponent(typeof(GUIText)) as GUIText;
-		// Only negative prices disable the item; unaffordable ones stay selectable and lead to the
-		// top-up flow.
+		// Only negative prices disable the item, and it is enabled again once the price is not
+		// negative; unaffordable ones stay selectable and lead to the top-up flow.
+		menu.DisableMenuItem(objName, price < 0);
 		if (price < 0){
-			menu.DisableMenuItem(objName, true);
 			amount.text = "" + (-price);
 			prefix.color = Color.grey;
 			amount.color = Color.grey;

@@ -8,9 +8,9 @@ using System.Runtime.InteropServices;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
+    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
     public enum SystemLanguage { English, Russian, Ukrainian, Belarusian, Unknown }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable }
 
     public static class Application
     {
@@ -63,14 +63,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static bool isDebugBuild;
-        public static readonly List<string> errors = new List<string>();
 
         public static void Log(object message) { Console.Error.WriteLine(message); }
-        public static void LogError(object message)
-        {
-            errors.Add(message + string.Empty);
-            Console.Error.WriteLine("Error: " + message);
-        }
+        public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
     }
 
     public static class Social
@@ -80,6 +75,7 @@ namespace UnityEngine
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
             reported.Add(achievementID);
+            Debug.Log("Social progress " + achievementID + " " + progress.ToString(CultureInfo.InvariantCulture));
             if (callback != null) callback(true);
         }
     }

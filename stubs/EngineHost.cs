@@ -33,7 +33,7 @@ namespace UnityEngine
             }
             objects.Clear(); coroutines.Clear(); pendingDestroy.Clear(); touching.Clear();
             SceneManager.scenes.Clear(); SceneManager.pending.Clear();
-            Analytics.Analytics.events.Clear(); Social.reported.Clear(); Debug.errors.Clear();
+            Analytics.Analytics.events.Clear(); Social.reported.Clear();
             InputDevice.Clear();
             quitRequested = false;
         }

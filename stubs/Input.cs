@@ -4,9 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode { LeftShift, RightShift, LeftControl, RightControl, LeftAlt, RightAlt, Return }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum KeyCode { LeftShift, RightShift, LeftControl, RightControl, LeftAlt, RightAlt }
+    public enum TouchPhase { Ended }
+    public enum CursorLockMode { None, Locked }
 
     public struct Touch
     {
@@ -59,8 +59,7 @@ namespace UnityEngine
                 case KeyCode.LeftControl: return "left ctrl";
                 case KeyCode.RightControl: return "right ctrl";
                 case KeyCode.LeftAlt: return "left alt";
-                case KeyCode.RightAlt: return "right alt";
-                default: return "return";
+                default: return "right alt";
             }
         }
 

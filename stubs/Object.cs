@@ -66,7 +66,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -74,13 +73,8 @@ namespace UnityEngine
             EngineHost.objects.Add(this);
             components.Add(new Transform { gameObjectRef = this });
         }
-        public GameObject(string name, params Type[] types) : this(name)
-        {
-            foreach (Type t in types) AddComponent(t);
-        }
 
         public Transform transform { get { return (Transform)components[0]; } }
-        public GameObject gameObject { get { return this; } }
         internal Scene scene
         {
             get { Transform root = transform.root; return root == transform ? ownScene : root.gameObject.ownScene; }
@@ -164,7 +158,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return gameObjectRef; } }
         public Transform transform { get { return gameObjectRef.transform; } }
         public override string name { get { return gameObjectRef.name; } set { gameObjectRef.name = value; } }
-        public string tag { get { return gameObjectRef.tag; } set { gameObjectRef.tag = value; } }
         public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
         public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
         public Component GetComponentInChildren(Type type) { return gameObjectRef.GetComponentInChildren(type); }

@@ -106,9 +106,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public static class Physics
@@ -120,8 +117,7 @@ namespace UnityEngine
         {
             return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
         }
-        // Triggers are not hit (queries do not hit triggers in this project's physics settings), and
-        // a ray that starts inside a collider does not hit that collider.
+        // A ray that starts inside a collider does not hit that collider.
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             Vector3 dir = direction.normalized;
@@ -130,12 +126,12 @@ namespace UnityEngine
             bool found = false;
             foreach (Collider c in EngineHost.ActiveColliders())
             {
-                if (c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 Bounds b = c.bounds;
                 if (b.Contains(origin) || !b.IntersectRay(origin, dir, out float d) || d > best) continue;
                 best = d;
                 found = true;
-                hitInfo = new RaycastHit { collider = c, distance = d, point = origin + dir * d };
+                hitInfo = new RaycastHit { collider = c };
             }
             return found;
         }

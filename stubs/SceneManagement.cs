@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Additive }
 
     public class Scene
     {
@@ -18,7 +18,7 @@ namespace UnityEngine.SceneManagement
         }
     }
 
-    public class AsyncOperation { public bool isDone = true; }
+    public class AsyncOperation { }
 
     public static class SceneManager
     {

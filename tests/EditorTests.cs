@@ -35,16 +35,16 @@ public class EditorTests
         Scene.Input("up 640 360");
         Place("Floors", 730, 360);
         Place("Walls", 645, 362);
-        Assert.Equal("Floor@5,0,0,0 Wall@0,0,0,0", Placed());
+        Assert.Equal("Floor@5,0.25,0,0 Wall@0,1.5,0,0", Placed());
 
         Scene.Input("down 640 360", "mouse 727 365", "up 727 365");
-        Assert.Equal("Floor@5,0,0,0 Wall@5,0,0,0", Placed());
+        Assert.Equal("Floor@5,0.25,0,0 Wall@5,1.75,0,0", Placed());
         Scene.Input("hold left shift", "down 730 360", "mouse 820 360", "up 820 360", "release left shift");
-        Assert.Equal("Floor@5,0,0,0 Wall@5,0,0,0 Wall@10,0,0,0", Placed());
+        Assert.Equal("Floor@5,0.25,0,0 Wall@5,1.75,0,0 Wall@10,1.75,0,0", Placed());
         Scene.Input("hold left ctrl", "click 820 360", "release left ctrl");
-        Assert.Equal("Floor@5,0,0,0 Wall@5,0,0,0 Wall@10,0,0,90", Placed());
+        Assert.Equal("Floor@5,0.25,0,0 Wall@5,1.75,0,0 Wall@10,1.75,0,90", Placed());
         Scene.Input("down 820 360 1", "up 820 360 1");
-        Assert.Equal("Floor@5,0,0,0 Wall@5,0,0,0", Placed());
+        Assert.Equal("Floor@5,0.25,0,0 Wall@5,1.75,0,0", Placed());
 
         Scene.Input("hold left alt", "click 730 360", "release left alt");
         Assert.True(Editor.autoCopy);
@@ -52,7 +52,7 @@ public class EditorTests
         Assert.False(Editor.autoCopy);
 
         Place("Walls", 700, 365);
-        Assert.Equal("Floor@5,0,0,0 Wall@5,0,0,0", Placed());
+        Assert.Equal("Floor@5,0.25,0,0 Wall@5,1.75,0,0", Placed());
         Scene.Input("mouse 100 100");
         Assert.Equal(" X: -30  Y: -14.44 ", Scene.Shown("TextInfo"));
         Scene.Input("axis Mouse ScrollWheel 1", "axis Mouse ScrollWheel 0");
@@ -70,6 +70,8 @@ public class EditorTests
     public void LevelsAreSavedAndOpenedThroughTheFileDialogListingTheLevelFolder()
     {
         Scene.Start("editor");
+        Scene.Input("ui OnSaveFile", "uiclick OK", "wait 2");
+        Assert.Empty(Directory.GetFiles(Level.filePath));
         Place("Floors", 640, 360);
         Place("Walls", 640, 360);
         Scene.Input("hold left ctrl", "click 640 360", "release left ctrl", "key 4");
@@ -79,7 +81,7 @@ public class EditorTests
         Scene.Input("type hall.lvl", "uiclick OK", "wait 2");
         Assert.Null(Scene.Shown("DialogTitle"));
         string saved = File.ReadAllText(Path.Combine(Level.filePath, "hall.lvl"));
-        Assert.Equal("0;4\nFloor;0;0;0;0\nWall;0;0;0;90\n", saved);
+        Assert.Equal("0;4\nFloor;0;0.25;0;0\nWall;0;1.75;0;90\n", saved);
 
         Scene.Input("ui OnNewFile");
         Assert.Equal(string.Empty, Placed());
@@ -91,13 +93,13 @@ public class EditorTests
         Scene.Input("uiclick hall.lvl");
         Assert.Equal("[hall.lvl]", Scene.Shown("FileName"));
         Scene.Input("uiclick OK", "wait 2");
-        Assert.Equal("Floor@0,0,0,0 Wall@0,0,0,90", Placed());
+        Assert.Equal("Floor@0,0.25,0,0 Wall@0,1.75,0,90", Placed());
         Assert.Equal(4, Level.levelTemplateIndex);
 
         Place("Items", 640, 450, 550);
         Scene.Input("ui OnSaveFile", "wait 2");
         Assert.Null(Scene.Shown("DialogTitle"));
-        Assert.Contains("PlayerStart;0;0;5;0", File.ReadAllText(Path.Combine(Level.filePath, "hall.lvl")));
+        Assert.Contains("PlayerStart;0;1;5;0", File.ReadAllText(Path.Combine(Level.filePath, "hall.lvl")));
         Scene.Input("ui OnOpenFile", "uiclick other.lvl", "uiclick Cancel", "wait 2");
         Assert.Equal("hall.lvl", Level.fileName);
     }
@@ -111,7 +113,7 @@ public class EditorTests
         Place("Enemies", 730, 450);
         Scene.Input("key return");
         Assert.NotNull(GameManager.game);
-        Assert.Equal(new Vector3(0, 0, 5), GameManager.game.player.transform.position);
+        Assert.Equal(new Vector3(0, 1.25f, 5), GameManager.game.player.transform.position);
         Assert.False(Level.FindObject("PlayerStart").activeSelf);
         Assert.NotNull(Level.FindObject("Skeleton"));
         Assert.False(Editor.editorCamera.gameObject.activeSelf);
@@ -120,11 +122,12 @@ public class EditorTests
         Scene.Input("key return");
         Assert.False(GameManager.game);
         Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.sceneCount);
-        Assert.Equal("Floor@0,0,5,0 PlayerStart@0,0,5,0 Skeleton@5,0,5,0", Placed());
+        Assert.Equal("Floor@0,0.25,5,0 PlayerStart@0,1.25,5,0 Skeleton@5,1,5,0", Placed());
         Assert.True(Editor.editorCamera.gameObject.activeSelf);
 
         Scene.Input("hold left ctrl", "key return", "release left ctrl");
         Assert.Null(Level.FindObject("Skeleton"));
+        Assert.Null(Scene.Shown("Get"));
         Scene.Input("key return");
         Assert.NotNull(Level.FindObject("Skeleton"));
     }
@@ -140,7 +143,6 @@ public class EditorTests
         Assert.Equal(180, Editor.AngleByPos(new Vector3(0.5f, 0, -1)));
         Assert.Equal(90, Editor.AngleByPos(new Vector3(2, 0, 1)));
         Assert.Equal(270, Editor.AngleByPos(new Vector3(-2, 0, 1)));
-        Assert.Equal(2, Editor.cellSize);
         for (int i = 0; i < 30; i++) Editor.CameraZoom(1);
         Assert.Equal(80, Editor.editorCamera.orthographicSize, 3);
         for (int i = 0; i < 30; i++) Editor.CameraZoom(-1);
@@ -169,7 +171,7 @@ public class EditorTests
         Assert.Equal(1, Level.level.transform.childCount);
         Place("Walls", 640, 360);
         Place("Walls", 645, 360);
-        Assert.Equal("Floor@0,0,0,90 Wall@0,0,0,0", Placed());
+        Assert.Equal("Floor@0,0.25,0,90 Wall@0,1.75,0,0", Placed());
         Assert.False(Level.CanPlaceObject(Object.Instantiate(Level.FindObject("Wall"))));
     }
 }

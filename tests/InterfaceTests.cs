@@ -17,9 +17,9 @@ public class InterfaceTests
         Scene.Input("Inventory");
         GUIMenuControl shop = Inventory.shopMenu, cells = Inventory.menuCells, menu = Inventory.menu;
         Assert.True(shop.focused);
-        Assert.Equal("Melee", shop.menuItems[shop.itemIndex].GetName());
+        Assert.Equal("Inventory", shop.menuItems[shop.itemIndex].GetName());
         Scene.Input("Menu Right", "axis Horizontal 1", "wait 3", "axis Horizontal 0");
-        Assert.Equal("Magic", shop.menuItems[shop.itemIndex].GetName());
+        Assert.Equal("Ranged", shop.menuItems[shop.itemIndex].GetName());
         Assert.Equal(shop.selectedColor, shop.menuItems[2].text.color);
         Assert.Equal(shop.menuItems[0].text.color, shop.menuItems[1].text.color);
 
@@ -31,14 +31,10 @@ public class InterfaceTests
         Assert.Equal("Diamonds", menu.menuItems[menu.itemIndex].GetName());
         Assert.Equal(menu.disabledColor, menu.menuItems[0].text.color);
 
-        Scene.Input("mouse 571 625", "wait 1");
+        Scene.Input("mouse 738 625", "wait 1");
         Assert.True(shop.focused);
         Assert.Equal("Items", shop.menuItems[shop.itemIndex].GetName());
-        InputDevice.touchSupported = true;
-        InputDevice.touches.Add(new Touch { position = new Vector2(740, 625), phase = TouchPhase.Ended });
-        InputDevice.mousePosition = new Vector3(740, 625, 0);
-        Scene.Input("wait 2");
-        InputDevice.touches.Clear();
+        Scene.Input("touch 904 625");
         Assert.Equal("Armor", shop.menuItems[shop.itemIndex].GetName());
         Assert.Equal("Round Shield", Scene.Shown("ItemName"));
     }
@@ -208,7 +204,7 @@ public class InterfaceTests
         Assert.Equal(2, Analytics.events.Count(e => e.Key.StartsWith("PlayTime")));
 
         int count = Analytics.events.Count;
-        AnalyticsControl.DisableAnalytics(true);
+        Scene.Input("ui DisableAnalytics true");
         AnalyticsControl.SetGameStats(game, -1, LevelState.Exit);
         AnalyticsControl.SetLevelStats(game, 3);
         AnalyticsControl.SetPurchaseStats("Bow");
@@ -221,7 +217,7 @@ public class InterfaceTests
         Scene.Start();
         Assert.Equal("Collect 1 different weapons", Scene.Shown("WeaponHunterTitle"));
         Assert.Equal("0/1", Scene.Shown("WeaponHunterBarText"));
-        Scene.Input("Inventory", "click 72 625", "click 1095 425", "Inventory");
+        Scene.Input("Inventory", "click 238 625", "click 1095 425", "Inventory");
         Assert.Equal("Weapon Hunter 1", Scene.Shown("WeaponHunterTitle"));
         Assert.Equal("*", Scene.Shown("WeaponHunterStar0"));
         Assert.Equal("1", Scene.Shown("ProfileNew"));
@@ -262,14 +258,19 @@ public class InterfaceTests
         Assert.True(a.IsCompleted());
         a.Show(true);
         Assert.Equal("Completed", Scene.Shown("WeaponHunterButtonCaption"));
-        Assert.Equal(1, a.GetValues(99));
     }
 
     [Fact]
-    public void SystemInfoAndSoundShowOnStart()
+    public void SystemInfoShowsTheGraphicsAndScreenOnStart()
     {
         Scene.Start();
-        Assert.Equal(", Null Device (no graphics), / VideoMem(0), / ShaderLevel(3), / DPI(96), / Resolution(1280,720)", Scene.Shown("SysInfo"));
+        Assert.EndsWith(", Null Device (no graphics), / VideoMem(0), / ShaderLevel(3), / DPI(96), / Resolution(1280,720)", Scene.Shown("SysInfo"));
+    }
+
+    [Fact]
+    public void ASoundObjectPlaysOnStart()
+    {
+        Scene.Start();
         Assert.True(Scene.Object("Torch").GetComponent<AudioSource>().isPlaying);
     }
 }

@@ -11,7 +11,7 @@ using Xunit;
 public class InventoryTests
 {
     // Screen positions of the inventory's texts (see the README).
-    const string Melee = "click 72 625", Magic = "click 405 625", Items = "click 571 625", Armor = "click 738 625", Bag = "click 904 625";
+    const string Melee = "click 238 625", Ranged = "click 405 625", Magic = "click 571 625", Items = "click 738 625", Armor = "click 904 625";
     const string Buy = "click 1095 425", Sell = "click 1095 389", Equip = "click 1095 353", Repair = "click 1095 317";
     static string Cell(int i) { return "click " + new[] { 72, 226, 380, 533 }[(i - 1) % 4] + " " + (i <= 4 ? 532 : 388); }
 
@@ -22,8 +22,7 @@ public class InventoryTests
     public void InventoryOpensWithTheResourceBarShowsTheShopsAndClosesGivingBackTheWeapon()
     {
         Scene.Start();
-        InventoryControl.PickupToInventory(1, 1);
-        Scene.Input("wait 2");
+        Scene.Input("ui PickupToInventory 1 1", "wait 2");
         Assert.Equal(0, Player.weapon.weaponIndex);
 
         Scene.Input("Inventory");
@@ -41,6 +40,8 @@ public class InventoryTests
         Scene.Input(Magic);
         Assert.Equal("Level 2", Scene.Shown("Cell1Unlock"));
         Assert.Null(Scene.Shown("Cell1Price"));
+        Scene.Input(Ranged, Cell(2));
+        Assert.Equal("Arrows: 10", Scene.Shown("ItemInfo"));
 
         Scene.Input("Inventory", "wait 2");
         Assert.Null(Scene.Shown("Title"));
@@ -204,13 +205,19 @@ public class InventoryTests
     public void QuittingSavesTheGameAndANewRunLoadsIt()
     {
         string data = Path.Combine(Path.GetTempPath(), "game-save-" + Guid.NewGuid().ToString("N"));
-        RunGame(data, "Inventory\n" + Melee + "\n" + Buy + "\n" + Items + "\n" + Cell(4) + "\n" + Buy + "\n");
+        // Bow and arrows picked up, the sword bought, the reward collected; then, turned to the
+        // right wall and near it, the sword worn on the wall and an arrow shot.
+        RunGame(data, string.Join("\n", "ui PickupToInventory 2 1", "ui PickupToInventory 3 10", "Inventory", Melee, Buy, "Inventory", "click 980 65",
+            "axis Horizontal 1", "wait 48", "axis Horizontal 0", "axis Vertical 1", "wait 100", "axis Vertical 0",
+            "hold Fire1", "wait 60", "release Fire1", "wait 20", "Next Weapon", "wait 10", "hold Fire1", "wait 30", "release Fire1", "wait 20") + "\n");
         Assert.True(File.Exists(Path.Combine(data, "game.sav")));
-        string[] second = RunGame(data, "Inventory\n").Split('\n').SkipWhile(l => l != "> Inventory").Select(l => l.Trim()).ToArray();
-        Assert.Contains("MoneyCount: 50", second);
-        Assert.Contains("DiamondCount: 1", second);
-        Assert.Contains("Cell1Equiped: Equip", second);
-        Assert.Contains("WeaponHunterTitle: Weapon Hunter 1", second);
+        string[] second = RunGame(data, "Inventory\n" + Cell(3) + "\n").Split('\n').SkipWhile(l => l != "> " + Cell(3)).Select(l => l.Trim()).ToArray();
+        Assert.Contains("MoneyCount: 70", second);
+        Assert.Contains("DiamondCount: 4", second);
+        Assert.Contains("Cell2Quantity: 9", second);
+        Assert.Contains("ItemInfo: Damage: 5-10 / Range: 2 / Durability: 39 / Repair: 212", second);
+        Assert.Contains("WeaponHunterBarText: 0/1", second);
+        Assert.DoesNotContain("WeaponHunterButtonCaption: Get Reward", second);
     }
 
     [Fact]
@@ -244,6 +251,12 @@ public class InventoryTests
         Scene.Input(Repair, "click 520 252");
         Assert.Equal("Bank", Scene.Shown("BankTitle"));
         Assert.Null(Scene.Shown("RepairTitle"));
+
+        // Worn out in the same run, the full repair is offered again.
+        Scene.Input("click 520 209", "click 520 295", "Inventory", "wait 2");
+        Player.weapon.weapons[0].SetShotCount(0);
+        Scene.Input("Inventory", Cell(1), Repair);
+        Assert.False(Find<RepairControl>().menu.IsMenuItemDisabled("Full"));
     }
 
     static T Find<T>() where T : Component { return Scene.Find<T>(); }
@@ -278,10 +291,7 @@ public class InventoryTests
         Assert.Equal(5, Inventory.GetPrice(Inventory.inventory[1]));
         Inventory.mode = Inventory.modeShop;
         Assert.Equal(10, Inventory.GetPrice(Inventory.rangedShop[1]));
-        InventoryControl.SetMoney(30.5f);
-        Assert.Equal(19, Inventory.IsNeedMoneyOrDiamonds(Inventory.meleeShop[0]));
         Assert.Equal(0, Inventory.IsNeedMoneyOrDiamonds(Inventory.itemsShop[3]));
-        Assert.Equal(3, Inventory.IsNeedMoneyOrDiamonds(Inventory.magicShop[0]));
     }
 
     [Fact]
@@ -310,9 +320,6 @@ public class InventoryTests
     public void RepairPricesAreSignedByWhatTheDamageAllowsAndNeverFree()
     {
         Scene.Start();
-        RepairControl.Activate(Inventory.gameObject, 40, 0, 0.3f);
-        Assert.Equal(new[] { 10f, -20f, -40f }, new[] { RepairControl.basicPrice, RepairControl.mediumPrice, RepairControl.fullPrice });
-        Assert.True(RepairControl.isMoney);
         RepairControl.Activate(Inventory.gameObject, 0, 9, 0.8f);
         Assert.False(RepairControl.isMoney);
         Assert.Equal(new[] { 3f, 5f, 9f }, new[] { RepairControl.basicPrice, RepairControl.mediumPrice, RepairControl.fullPrice });

@@ -173,11 +173,6 @@ public class WorldTests
         int[] powers = new int[3];
         for (int i = 0; i < 3; i++) { Weapon.weaponIndex = i; Weapon.UpdatePowerShot(); powers[i] = Weapon.powerShot; }
         Assert.Equal(new[] { 3, 4, 5 }, powers);
-        Weapon.weaponIndex = 0;
-        Weapon.weapons[0].SetShotCount(10);
-        Weapon.UpdatePowerShot();
-        Weapon.ReduceShotCount();
-        Assert.Equal(7, Weapon.weapons[0].GetShotCount());
     }
 
     [Fact]

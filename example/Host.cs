@@ -129,8 +129,8 @@ public static class Host
         if (down) set.Add(name); else set.Remove(name);
     }
 
-    // What a UI button does: the public handler of that name on the scene's components. The words
-    // fill its parameters in order, the last one taking the rest.
+    // What a UI button does: the public handler of that name on the scene's components, those of
+    // active objects first. The words fill its parameters in order, the last one taking the rest.
     static void CallHandler(string method, string[] words)
     {
         foreach (GameObject go in EngineHost.AllObjects().OrderBy(o => o.activeInHierarchy ? 0 : 1))

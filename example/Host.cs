@@ -97,7 +97,7 @@ public static class Host
                 // A touch that ends on this frame, with the mouse at the same point.
                 InputDevice.mousePosition = new Vector3(Num(w[1]), Num(w[2]), 0);
                 InputDevice.touchSupported = true;
-                InputDevice.touches.Add(new Touch { position = new Vector2(Num(w[1]), Num(w[2])), phase = TouchPhase.Ended });
+                InputDevice.touches.Add(new Touch { position = InputDevice.mousePosition, phase = TouchPhase.Ended });
                 Frames(1);
                 InputDevice.touches.Clear();
                 InputDevice.touchSupported = false;

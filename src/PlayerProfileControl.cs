@@ -15,13 +15,21 @@ public class PlayerProfileControl : MonoBehaviour
 	[NonSerialized]
 	public static PlayerProfileControl control;
 
+	/// <summary>
+	/// The save key of the last reward collected for achievement i.
+	/// </summary>
+	static string RewardIndexKey(int i)
+	{
+		return "achievement" + i + ".rewardIndex";
+	}
+
 	public virtual void Awake()
 	{
 		control = this;
 		for (int i = 0; i < achievements.Length; i++)
 		{
 			achievements[i].Init();
-			achievements[i].rewardIndex = GameFiles.GetInt("achievement" + i + ".rewardIndex", -1);
+			achievements[i].rewardIndex = GameFiles.GetInt(RewardIndexKey(i), -1);
 		}
 	}
 
@@ -73,7 +81,7 @@ public class PlayerProfileControl : MonoBehaviour
 				InventoryControl.AddMoney(a.GetMoney());
 				InventoryControl.AddXP(a.GetExperience());
 				a.UpdateReward();
-				GameFiles.SetInt("achievement" + i + ".rewardIndex", a.rewardIndex);
+				GameFiles.SetInt(RewardIndexKey(i), a.rewardIndex);
 				a.Show(true);
 				UpdateNewCollectCount();
 			}

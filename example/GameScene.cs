@@ -24,7 +24,8 @@ public static class GameScene
         model.AddComponent<MeshRenderer>();
         model.AddComponent<Animator>();
         model.AddComponent<WeaponAnimator>();
-        GameObject shot = Kit.Obj(name + " Shot", model.transform, 0, 0, 0.5f);
+        // The shot starts at the player's centre, under the model, so a swing hits what the player touches.
+        GameObject shot = Kit.Obj(name + " Shot", model.transform, -0.4f, -0.2f, -0.3f);
         shot.SetActive(false);
         shot.AddComponent<WeaponShot>().mask = LayerMask.GetMask(mask.Split(','));
         return new GameWeapon { name = name, weapon = model, shot = shot, range = range, speed = speed };

@@ -32,6 +32,10 @@ public class WorldTests
         Assert.Equal(39, Weapon.weapons[0].GetShotCount());
         Assert.True(Weapon.armors[0].animator.GetBool("Block"));
 
+        // Walked right up to the left wall, the swing hits it.
+        Scene.Input("axis Horizontal -1", "wait 48", "axis Horizontal 0", "axis Vertical 1", "wait 300", "axis Vertical 0", "hold Fire1", "wait 10", "release Fire1", "wait 20");
+        Assert.Equal(38, Weapon.weapons[0].GetShotCount());
+
         Scene.Input("Next Weapon", "wait 5");
         Assert.Equal(1, Weapon.weaponIndex);
         Assert.False(Weapon.armors[0].armorObject.activeSelf);

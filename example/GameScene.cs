@@ -66,6 +66,7 @@ public static class GameScene
         weapon.weapons = new[] { sword, bow, staff };
         GameObject shield = Kit.Obj("Round Shield", p.transform, -0.4f, 1.2f, 0.3f);
         shield.AddComponent<Animator>();
+        shield.AddComponent<WeaponAnimator>();
         shield.AddComponent<MeshRenderer>();
         weapon.armors = new[] { new GameArmor { armorObject = shield, defense = new WeaponDamage { minValue = 2, maxValue = 2 }, durability = 50 } };
 

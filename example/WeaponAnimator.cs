@@ -1,4 +1,4 @@
-// A weapon's animator controller is an asset that is not here: this plays its states from the
+// A weapon's or armor's animator controller is an asset that is not here: this plays its states from the
 // "Select" parameter the game sets, as that controller would (Move when selected, Hide when not).
 using UnityEngine;
 

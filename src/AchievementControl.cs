@@ -224,8 +224,9 @@ public class AchievementControl : MonoBehaviour
 	public virtual void UpdateAcievementService()
 	{
 		// GetIndex(completedIndex + 1) is the tier of the next unfinished step, so only the ids of
-		// tiers left behind are unlocked. Empty ids are skipped.
-		for ( int i = 0; i < this.GetIndex( this.completedIndex + 1 ) && i < this.ids.Length; i++ )
+		// tiers left behind are unlocked; after the last step every tier is. Empty ids are skipped.
+		int tiers = ( this.completedIndex == maxLength - 1 ) ? this.counts.Length : this.GetIndex( this.completedIndex + 1 );
+		for ( int i = 0; i < tiers && i < this.ids.Length; i++ )
 		{
 			if ( this.ids[i] != string.Empty )
 			{

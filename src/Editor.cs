@@ -345,15 +345,15 @@ public class EditorControl : MonoBehaviour {
   }
 
   internal virtual void CameraZoom(float delta) {
-    // Приближение
-    if (delta > 0) {
+    // Отдаление
+    if (delta < 0) {
       // Each wheel step changes zoom by 10% of its current value, so zoom is geometric. 1.0 steps
       // to 1.1 and then 1.21, and zoom is clamped to 0.2 to 4.0 times the starting ortho size.
       zoom += 0.1F * zoom;
       if (zoom > 4.0F)
         zoom = 4.0F;
       Camera.main.orthographicSize = orthoSize * zoom;
-    } else if (delta < 0) {
+    } else if (delta > 0) {
       zoom -= 0.1F * zoom;
       if (zoom < 0.2F)
         zoom = 0.2F;

@@ -378,7 +378,7 @@ public partial class EnemyControl : MonoBehaviour{
                 dir = Vector3.Cross(newDir, t.forward);
                 // The sign of the cross product's y tells which side the target lies on, so the
                 // turn starts toward it.
-                if (dir.y < 0) moveDir = -1; else moveDir = 1;
+                if (dir.y > 0) moveDir = -1; else moveDir = 1;
                 turnFlag = false;
                 // check left first
                 if (RayCollide(collidePos, (float)(-moveDir) * t.right, sideCollide)) isCollideLeft = true;

@@ -71,11 +71,11 @@ public class GUIMenuControl : MonoBehaviour
     /// </summary>
     void UpdateItemIndex(int c, int r)
     {
-        int i;
+        int i, steps = 0;
 
-        // Follows neighbour links, skipping disabled items, until an enabled one is found or a
-        // link runs out; at an edge focus goes to the linked menu.
-        for (i = itemIndex; i >= 0 && i < menuItems.Length; )
+        // Follows neighbour links, skipping disabled items, until an enabled one is found, a
+        // link runs out or every item has been tried; at an edge focus goes to the linked menu.
+        for (i = itemIndex; i >= 0 && i < menuItems.Length && steps++ < menuItems.Length; )
         {
             if (c > 0)
             {
@@ -113,8 +113,8 @@ public class GUIMenuControl : MonoBehaviour
                 }
                 break;
             }
-            // Only the scan advances by one; directional moves jump through links, and a link
-            // cycle of disabled items would never end.
+            // Only the scan advances by one; directional moves jump through links, so a link
+            // cycle of disabled items ends after one step per item.
             if (c == 0 && r == 0)
                 i++;
         }

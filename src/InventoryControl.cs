@@ -616,7 +616,7 @@ public class InventoryControl : MonoBehaviour
 				cell.SetEquiped(obj.equiped, !RuntimeServices.EqualityOperator(weapon, null) && weapon.melee && inventoryController.IsNeedRepair(weapon, obj));
 			}
 			isLocked = GetPlayerLevel() < item.unlockLevel;
-			cell.SetUnlockLevel(item.unlockLevel, item.unlockLevel > 0);
+			cell.SetUnlockLevel(item.unlockLevel, isLocked);
 			cell.SetPrice((!isLocked) ? GetPrice(obj) : -1, item.priceType);
 			if (RuntimeServices.EqualityOperator(weapon, null))
 			{

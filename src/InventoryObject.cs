@@ -159,7 +159,9 @@ public class InventoryObject
 		RemoveItemObject();
 		itemIndex = index;
 		if(itemIndex >= 0 && itemIndex < items.Length)
+		{
 			itemObject = GameUtils.CloneGameObject(items[itemIndex].inventoryObject);
-		SetValue(items[itemIndex].weaponAmmo);
+			SetValue(items[itemIndex].weaponAmmo);
+		}
 	}
 }

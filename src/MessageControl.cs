@@ -79,6 +79,8 @@ public class MessageControl : MonoBehaviour
 		
 		if (p && control != null)
 			control.msgObject.SetActive (false);
+		else if (isShowMessage && control != null)
+			control.msgObject.SetActive (true);
 	}
 
   	public static void Reset ()
@@ -124,7 +126,7 @@ public class MessageControl : MonoBehaviour
 			
 			// Only the first queued message arms the timers; later ones wait for the current
 			// display to finish.
-			if (msgCount == 0)
+			if (msgCount == 0 && !isShowMessage)
 			{
 				showDelay = constShowDelay;
 				showTime = constShowTime;

@@ -233,10 +233,10 @@ public class WeaponControl : MonoBehaviour
 				
 				// esperamos ocultar el arma
 				while(!CompareAnimationName(weaponIndex, "Hide"))	yield return null;
-				
-				// desactivamos el arma anterior
-				SetActiveWeapon(weaponIndex, false);
 			}
+			
+			// desactivamos el arma anterior
+			SetActiveWeapon(weaponIndex, false);
 			
 			// seleccionamos el nuevo arma
 			weaponIndex = weaponTag;
@@ -596,7 +596,7 @@ public class WeaponControl : MonoBehaviour
 
 			anim.SetBool("Select", true);
 			
-			while((Animator.StringToHash("Move") == 0).Equals(anim.GetCurrentAnimatorStateInfo(0).shortNameHash))	yield return null;
+			while(Animator.StringToHash("Move") != anim.GetCurrentAnimatorStateInfo(0).shortNameHash)	yield return null;
 		}
 		else{
 

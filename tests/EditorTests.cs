@@ -56,9 +56,9 @@ public class EditorTests
         Scene.Input("mouse 100 100");
         Assert.Equal(" X: -30  Y: -14.44 ", Scene.Shown("TextInfo"));
         Scene.Input("axis Mouse ScrollWheel 1", "axis Mouse ScrollWheel 0");
-        Assert.Equal(24.2f, Editor.editorCamera.orthographicSize, 3);
+        Assert.Equal(16.2f, Editor.editorCamera.orthographicSize, 3);
         Scene.Input("hold Fire3", "mouse 120 100", "release Fire3");
-        Assert.Equal(-2.42f, Editor.editorCamera.transform.position.x, 3);
+        Assert.Equal(-1.62f, Editor.editorCamera.transform.position.x, 3);
         Scene.Input("key l");
         Assert.False(Editor.editorCamera.GetComponent<Light>().enabled);
         Scene.Input("key 3", "hold left shift", "key 2", "release left shift");
@@ -143,9 +143,9 @@ public class EditorTests
         Assert.Equal(180, Editor.AngleByPos(new Vector3(0.5f, 0, -1)));
         Assert.Equal(90, Editor.AngleByPos(new Vector3(2, 0, 1)));
         Assert.Equal(270, Editor.AngleByPos(new Vector3(-2, 0, 1)));
-        for (int i = 0; i < 30; i++) Editor.CameraZoom(1);
-        Assert.Equal(80, Editor.editorCamera.orthographicSize, 3);
         for (int i = 0; i < 30; i++) Editor.CameraZoom(-1);
+        Assert.Equal(80, Editor.editorCamera.orthographicSize, 3);
+        for (int i = 0; i < 30; i++) Editor.CameraZoom(1);
         Assert.Equal(4, Editor.editorCamera.orthographicSize, 3);
     }
 

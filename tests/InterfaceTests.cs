@@ -2,6 +2,7 @@
 // info and sound.
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Analytics;
 using Xunit;
@@ -72,6 +73,12 @@ public class InterfaceTests
         Assert.True(menu.IsMenuItemHidden("One"));
         menu.SetMenuItemText("Back", "Exit");
         Assert.Equal("Exit", menu.FindMenuItem("Back").GetText());
+
+        // Wrapping links through disabled items only: the move ends.
+        menu.menuItems[3].downIndex = 0;
+        menu.DisableMenuItem("Three", true);
+        menu.DisableMenuItem("Back", true);
+        Assert.True(Task.Run(() => menu.MenuDown()).Wait(5000));
     }
 
     [Fact]
@@ -253,6 +260,9 @@ public class InterfaceTests
         Assert.False(a.IsCollect());
         a.SetValue(1000);
         Assert.True(a.IsCollect());
+        a.ids[4] = "achievement_weaponhunter_5";
+        a.UpdateAcievementService();
+        Assert.Contains("achievement_weaponhunter_5", Social.reported);
         Assert.False(a.IsCompleted());
         a.UpdateReward();
         Assert.True(a.IsCompleted());

@@ -314,6 +314,11 @@ public class InventoryTests
         Assert.Equal(1, Inventory.inventory[2].GetQuantity());
         Inventory.RemoveFromInventory(2);
         Assert.Equal(-1, Inventory.inventory[2].itemIndex);
+
+        // A saved item the list does not hold loads as no item.
+        GameFiles.SetInt("itemIndex" + Inventory.inventory[2].cellIndex, InventoryObject.items.Length);
+        Inventory.inventory[2].Load();
+        Assert.Null(Inventory.inventory[2].GetItem());
     }
 
     [Fact]

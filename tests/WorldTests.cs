@@ -23,7 +23,9 @@ public class WorldTests
         foreach (int item in new[] { 1, 2, 4, 9 }) InventoryControl.PickupToInventory(item, 1);
         InventoryControl.PickupToInventory(3, 10);
         EnemyControl enemy = SpawnEnemy(new Vector3(0, 0, 2));
+        Assert.False(Weapon.armorReady);
         Scene.Input("wait 2");
+        Assert.True(Weapon.armorReady);
         Assert.Equal(0, Weapon.weaponIndex);
         Assert.True(Weapon.armors[0].armorObject.activeSelf);
 
@@ -155,6 +157,15 @@ public class WorldTests
         Weapon.NextWeapon();
         Scene.Input("wait 5");
         Assert.Equal(1, Weapon.weaponIndex);
+
+        // Without animations the weapon left is put away at once.
+        Weapon.animate = false;
+        Weapon.Init();
+        foreach (GameWeapon w in Weapon.weapons) { w.enabled = true; w.SetShotCount(5); }
+        Weapon.NextWeapon();
+        Weapon.NextWeapon();
+        Assert.Equal(1, Weapon.weaponIndex);
+        Assert.False(Weapon.weapons[0].weapon.activeSelf);
     }
 
     [Fact]

@@ -274,7 +274,7 @@ public class AchievementControl : MonoBehaviour
 	
 	public virtual string GetMasteryName()
 	{
-		return (string)RuntimeServices.op_Addition( RuntimeServices.op_Addition( LanguageControl.Translate( this.masteryTitle ), " " ), ( this.completedIndex + 1 ) );
+		return RuntimeServices.op_Addition( RuntimeServices.op_Addition( LanguageControl.Translate( this.masteryTitle ), " " ), ( this.completedIndex + 1 ) );
 	}
 	
 	private void UpdateGUI()
@@ -288,7 +288,7 @@ public class AchievementControl : MonoBehaviour
 			// The translated title must contain '#'. The current threshold is inserted in its
 			// place, and without it t[1] is out of range.
 			string[] t = LanguageControl.Translate( this.title ).Split( "#"[0] );
-			this.titleText.text = (string)RuntimeServices.op_Addition( RuntimeServices.op_Addition( t[0], this.maxValue ), t[1] );
+			this.titleText.text = RuntimeServices.op_Addition( RuntimeServices.op_Addition( t[0], this.maxValue ), t[1] );
 		}
 		for ( int i = 0; i < this.starObjects.Length; i++ )
 		{
@@ -312,7 +312,7 @@ public class AchievementControl : MonoBehaviour
 			{
 				this.barObject.SetActive( true );
 				this.buttonObject.SetActive( false );
-				this.barText.text = (string)RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( string.Empty, GameUtils.LongFloatToStr( this.value ) ), "/" ), GameUtils.LongFloatToStr( this.maxValue ) );
+				this.barText.text = RuntimeServices.op_Addition( RuntimeServices.op_Addition( RuntimeServices.op_Addition( string.Empty, GameUtils.LongFloatToStr( this.value ) ), "/" ), GameUtils.LongFloatToStr( this.maxValue ) );
 				// Progress is given as a percentage of the current step's threshold.
 				this.barControl.ScaleProgressBar( ( ( 100f * this.value ) / this.maxValue ) );
 			}
@@ -328,27 +328,27 @@ public class AchievementControl : MonoBehaviour
 		if ( this.GetRewardDiamonds() > 0 && this.GetRewardMoney() > 0 )
 		{
 			this.rewardIcon1.text = "E";
-			this.rewardValue1.text = (string)RuntimeServices.op_Addition( " ", this.GetRewardDiamonds() );
+			this.rewardValue1.text = RuntimeServices.op_Addition( " ", this.GetRewardDiamonds() );
 			this.rewardIcon2.text = "A";
-			this.rewardValue2.text = (string)RuntimeServices.op_Addition( " ", this.GetRewardMoney() );
+			this.rewardValue2.text = RuntimeServices.op_Addition( " ", this.GetRewardMoney() );
 		}
 		else
 		{
 			if ( this.GetRewardDiamonds() > 0 && this.GetRewardXP() > 0 )
 			{
 				this.rewardIcon1.text = "E";
-				this.rewardValue1.text = (string)RuntimeServices.op_Addition( " ", this.GetRewardDiamonds() );
+				this.rewardValue1.text = RuntimeServices.op_Addition( " ", this.GetRewardDiamonds() );
 				this.rewardIcon2.text = "H";
-				this.rewardValue2.text = (string)RuntimeServices.op_Addition( " ", this.GetRewardXP() );
+				this.rewardValue2.text = RuntimeServices.op_Addition( " ", this.GetRewardXP() );
 			}
 			else
 			{
 				if ( this.GetRewardXP() > 0 && this.GetRewardMoney() > 0 )
 				{
 					this.rewardIcon1.text = "A";
-					this.rewardValue1.text = (string)RuntimeServices.op_Addition( " ", this.GetRewardMoney() );
+					this.rewardValue1.text = RuntimeServices.op_Addition( " ", this.GetRewardMoney() );
 					this.rewardIcon2.text = "H";
-					this.rewardValue2.text = (string)RuntimeServices.op_Addition( " ", this.GetRewardXP() );
+					this.rewardValue2.text = RuntimeServices.op_Addition( " ", this.GetRewardXP() );
 				}
 				else
 				{
@@ -357,21 +357,21 @@ public class AchievementControl : MonoBehaviour
 					if ( this.GetRewardDiamonds() > 0 )
 					{
 						this.rewardIcon1.text = "E";
-						this.rewardValue1.text = (string)RuntimeServices.op_Addition( " ", this.GetRewardDiamonds() );
+						this.rewardValue1.text = RuntimeServices.op_Addition( " ", this.GetRewardDiamonds() );
 					}
 					else
 					{
 						if ( this.GetRewardXP() > 0 )
 						{
 							this.rewardIcon1.text = "H";
-							this.rewardValue1.text = (string)RuntimeServices.op_Addition( " ", this.GetRewardXP() );
+							this.rewardValue1.text = RuntimeServices.op_Addition( " ", this.GetRewardXP() );
 						}
 						else
 						{
 							if ( this.GetRewardMoney() > 0 )
 							{
 								this.rewardIcon1.text = "A";
-								this.rewardValue1.text = (string)RuntimeServices.op_Addition( " ", this.GetRewardMoney() );
+								this.rewardValue1.text = RuntimeServices.op_Addition( " ", this.GetRewardMoney() );
 							}
 							else
 							{

@@ -182,7 +182,7 @@ public class EditorControl : MonoBehaviour {
     if (obj != null)
       while (obj.transform.parent != null &&
           obj.transform.parent.gameObject.tag != "ObjectList")
-        obj = (GameObject)obj.transform.parent.gameObject;
+        obj = obj.transform.parent.gameObject;
 
     return obj;
   }
@@ -682,7 +682,7 @@ public class EditorFileDialog : MonoBehaviour {
     uiDialog.SetActive(true);
 
     for (int i = 0; i < files.Length; i++) {
-      tmp = (GameObject)Instantiate(proto);
+      tmp = Instantiate(proto);
       // The copy is parented beside the prototype so that it appears in the same list layout.
       tmp.transform.SetParent(proto.transform.parent);
       tmp.name = proto.name;

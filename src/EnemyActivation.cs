@@ -55,7 +55,7 @@ public class EnemyActivation : MonoBehaviour
 		
 		//instantiate prefab
 		prefab = TemplateControl.control.enemyPrefab[index];
-		setPrefab = Instantiate(prefab, transform.position, transform.rotation) as GameObject;
+		setPrefab = Instantiate(prefab, transform.position, transform.rotation);
 			
 		//init transform & others parameter
 		setPrefab.transform.parent = transform.parent;

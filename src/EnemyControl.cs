@@ -71,8 +71,8 @@ public partial class EnemyControl : MonoBehaviour{
     private int visibleFlag;    // 0-not initialized, 1-visible, -1-not visible
     public static void SetSpeedBooster(float b) => speedBoost = b;
     public virtual void Awake() {
-        hiddenMask = (LayerMask)gameObject.layer;
-        maskVisible = (LayerMask)LayerMask.GetMask("Default","Floor","Player");
+        hiddenMask = gameObject.layer;
+        maskVisible = LayerMask.GetMask("Default","Floor","Player");
     }
     public virtual void CheckComponent(Component comp, string compName) { if (comp == null) {MonoBehaviour.print("EnemyrControl needs "+compName+" component!"); enabled = false;}}
     public virtual void Start() {
@@ -186,7 +186,7 @@ public partial class EnemyControl : MonoBehaviour{
             EnableComponents(false);
         }
         else {  // restore layer and components
-            gameObject.layer = (int)hiddenMask;
+            gameObject.layer = hiddenMask;
             EnableComponents(true);
             hide = false;       // set visible
         }
@@ -273,7 +273,7 @@ public partial class EnemyControl : MonoBehaviour{
     public virtual bool RayCollide(Vector3 pos, Vector3 dir, float rayLength) {
         bool rayFlag = false;
         RaycastHit hit = new RaycastHit ();
-        rayFlag = Physics.Raycast(pos, dir, out hit, rayLength, (int)mask);
+        rayFlag = Physics.Raycast(pos, dir, out hit, rayLength, mask);
         // Any ray hit on an object tagged Enemy wakes that enemy, so obstacle probes spread
         // activation through groups.
         if (rayFlag) ActivateEnemy(hit.collider.gameObject);
@@ -287,7 +287,7 @@ public partial class EnemyControl : MonoBehaviour{
     public virtual bool IsTargetVisible(LayerMask mask) {
         RaycastHit hit = new RaycastHit();
         isTargetVisible = false;
-        if (Physics.Raycast(viewPos, targetDir, out hit, targetDistance, (int)mask)) 
+        if (Physics.Raycast(viewPos, targetDir, out hit, targetDistance, mask)) 
             isTargetVisible = hit.collider.gameObject.CompareTag(targetName);
         return isTargetVisible;
     }
@@ -327,7 +327,7 @@ public partial class EnemyControl : MonoBehaviour{
         ResetCollideInfo();
         speed.x = 0;
         speed.z = 0;
-        isCollideGround = Physics.Raycast(collidePos, -Vector3.up, out hit, heightCollide, (int)mask);
+        isCollideGround = Physics.Raycast(collidePos, -Vector3.up, out hit, heightCollide, mask);
         // flyFlag is always false here, so ground units fall under gravity, and flying units move
         // vertically only while verticalDelay is above zero.
         if (canFly == false && flyFlag == false) {
@@ -381,14 +381,14 @@ public partial class EnemyControl : MonoBehaviour{
                 if (dir.y > 0) moveDir = -1; else moveDir = 1;
                 turnFlag = false;
                 // check left first
-                if (RayCollide(collidePos, (float)(-moveDir) * t.right, sideCollide)) isCollideLeft = true;
-                else if (RayCollide(collidePos, (float)(moveDir) * t.right, sideCollide)) 
+                if (RayCollide(collidePos, -moveDir * t.right, sideCollide)) isCollideLeft = true;
+                else if (RayCollide(collidePos, moveDir * t.right, sideCollide)) 
                 { moveDir = -moveDir; isCollideRight = true;}   // change direction if right side not clear
             }
             // moveDir times right gives a side direction, so the enemy turns toward it without
             // moving forward until the path ahead is clear.
             t.rotation = 
-                Quaternion.Slerp(t.rotation, Quaternion.LookRotation((float)moveDir * t.right), speedRotation * Time.deltaTime);
+                Quaternion.Slerp(t.rotation, Quaternion.LookRotation(moveDir * t.right), speedRotation * Time.deltaTime);
         }
     }
     public virtual void Attack() {

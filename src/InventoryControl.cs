@@ -111,7 +111,7 @@ public class InventoryControl : MonoBehaviour
 		{
 			BuyMoreDiamonds();
 		}
-		if (((Component)this).gameObject.activeSelf)
+		if (gameObject.activeSelf)
 		{
 			ShowResourceBar(true);
 			i = menuCells.GetMenuItemIndex() + 1;
@@ -483,7 +483,7 @@ public class InventoryControl : MonoBehaviour
 	{
 		if (i >= 0 && i < newCounts.Length)
 		{
-			((Behaviour)newCounts[i]).enabled = c > 0;
+			newCounts[i].enabled = c > 0;
 			newCounts[i].text = (c > 0) ? RuntimeServices.op_Addition(string.Empty, c) : string.Empty;
 		}
 	}
@@ -720,7 +720,7 @@ public class InventoryControl : MonoBehaviour
 		{
 			if (IsNeedMoneyOrDiamonds(obj) > 0)
 			{
-				MoreMoneyControl.Execute(IsNeedMoneyOrDiamonds(obj), item.priceType == PriceType.Money, ((Component)this).gameObject);
+				MoreMoneyControl.Execute(IsNeedMoneyOrDiamonds(obj), item.priceType == PriceType.Money, gameObject);
 			}
 			else if (CanBuy(obj))
 			{
@@ -816,7 +816,7 @@ public class InventoryControl : MonoBehaviour
 			price = obj.GetWeaponRepairPrice();
 			// Fraction of durability that is missing: value 10 of a maximum of 40 gives 0.75.
 			procent = 1f - 1f * obj.GetValue() / weapon.GetShotMax();
-			RepairControl.Activate(((Component)this).gameObject, price, 0, procent);
+			RepairControl.Activate(gameObject, price, 0, procent);
 		}
 	}
 
@@ -1070,7 +1070,7 @@ public class InventoryControl : MonoBehaviour
 
 	internal virtual void BuyMoreDiamonds()
 	{
-		StoreControl.Activate(((Component)this).gameObject, true, "Inventory");
+		StoreControl.Activate(gameObject, true, "Inventory");
 	}
 
 	internal virtual GameWeapon GetWeapon(InventoryItem item)
@@ -1894,19 +1894,19 @@ public class InventoryControl : MonoBehaviour
 		{
 			control.savedWeaponIndex = control.player.weapon.weaponIndex;
 			AddXP(0);
-			((Behaviour)control).enabled = true;
+			control.enabled = true;
 			control.inventoryIndex = -1;
 			control.SetInventory();
 			control.UpdateItems();
 			control.ShowWeapon(false);
-			((Component)control).gameObject.SetActive(true);
+			control.gameObject.SetActive(true);
 			ShowResourceBar(true);
 		}
 		else
 		{
 			control.UpdatePlayer();
-			((Component)control).gameObject.SetActive(false);
-			((Behaviour)control).enabled = false;
+			control.gameObject.SetActive(false);
+			control.enabled = false;
 			control.ShowWeapon(true);
 			ShowResourceBar(false);
 		}

@@ -7,11 +7,11 @@ public class ShowSysInfo : MonoBehaviour
 {
 	public virtual void OnGUI()
 	{
-		if (((GUIText) GetComponent(typeof(GUIText))) as GUIText)
+		if ((GUIText) GetComponent(typeof(GUIText)))
 		{
 			string os = null;
 			// Shader level is reported as an integer like 30 and shown as 3.
-			float shaderLevel = ((float) Convert.ToDecimal(SystemInfo.graphicsShaderLevel))/10;
+			float shaderLevel = SystemInfo.graphicsShaderLevel / 10f;
 
 			if (Application.platform == RuntimePlatform.Android)
 				os = "Android";
@@ -26,7 +26,7 @@ public class ShowSysInfo : MonoBehaviour
 			if (Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor)
 				os = " Mac OS X";
 
-			(((GUIText) GetComponent(typeof(GUIText))) as GUIText).text = os + ", " + 
+			((GUIText) GetComponent(typeof(GUIText))).text = os + ", " + 
 				SystemInfo.graphicsDeviceVersion + ",\nVideoMem(" + SystemInfo.graphicsMemorySize + "),\nShaderLevel(" + 
 					shaderLevel + "),\nDPI(" + Screen.dpi + "),\nResolution(" + Screen.currentResolution.width + ","
 						+ Screen.currentResolution.height + ")";

@@ -176,7 +176,7 @@ public class TemplateActivation : MonoBehaviour
 		rangeActivation *= rangeActivation;
 		// Eye point one unit up in local space, fixed at Awake. It does not follow later moves.
 		viewPos = transform.TransformPoint( new Vector3(0,1,0) );
-		maskVisible = (LayerMask)LayerMask.GetMask( new string[] { "Default", "Floor", "Player" } );
+		maskVisible = LayerMask.GetMask( new string[] { "Default", "Floor", "Player" } );
 	}
 
 	public virtual void Start()
@@ -302,7 +302,7 @@ public class TemplateActivation : MonoBehaviour
 			i = goArr.Length-1;
 
 		original_object = goArr[i];
-		instance_object = (GameObject)Instantiate( original_object, transform.position, transform.rotation );
+		instance_object = Instantiate( original_object, transform.position, transform.rotation );
 		instance_object.transform.parent = transform.parent;
 		instance_object.layer = original_object.layer;
 		instance_object.name = original_object.name;

@@ -532,7 +532,7 @@ public class EditorControl : MonoBehaviour {
     bool ctrlKey = Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl);
     bool shiftKey = Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift);
     bool altKey = Input.GetKey(KeyCode.LeftAlt) || Input.GetKey(KeyCode.RightAlt);
-    bool key1 = default(bool), key2 = default(bool);
+    bool key1 = default(bool);
 
     // Enter toggles preview even while previewing. Holding Ctrl starts the preview with enemies
     // ignored.
@@ -561,8 +561,6 @@ public class EditorControl : MonoBehaviour {
         key1 = shiftKey || autoCopy;
         rotateMode = ctrlKey || autoCopy;
       }
-
-      key2 = key1 && rotateMode;
 
       if (guiEnabled)
         SelectObject(null);

@@ -1,7 +1,6 @@
 using System;
 using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [System.Serializable]
 public class InventoryControl : MonoBehaviour
@@ -338,7 +337,6 @@ public class InventoryControl : MonoBehaviour
 
 	internal virtual void ShowInventory()
 	{
-		InventoryControl inventoryController = this;
 		int i = default(int);
 		title.text = LanguageControl.Translate("Inventory");
 		i = 0;
@@ -346,8 +344,8 @@ public class InventoryControl : MonoBehaviour
 		{
 			ShowInventoryObject(inventory[i]);
 		}
-		inventoryController.SetNewCount(0, 0);
-		inventoryController.UpdateBoosterMenu();
+		SetNewCount(0, 0);
+		UpdateBoosterMenu();
 	}
 
 	internal virtual void SelectInventoryItem(int index)
@@ -490,7 +488,6 @@ public class InventoryControl : MonoBehaviour
 
 	private int GetShopNewItemCount(InventoryObject[] shop, int j)
 	{
-		InventoryControl inventoryController = this;
 		InventoryItem item = null;
 		int i = default(int);
 		int newItems = 0;
@@ -502,7 +499,7 @@ public class InventoryControl : MonoBehaviour
 				newItems++;
 			}
 		}
-		inventoryController.SetNewCount(j, newItems);
+		SetNewCount(j, newItems);
 		return newItems;
 	}
 
@@ -522,7 +519,6 @@ public class InventoryControl : MonoBehaviour
 
 	internal virtual void ShowInventoryObject(InventoryObject obj)
 	{
-		InventoryControl inventoryController = this;
 		InventoryCell cell = null;
 		InventoryItem item = null;
 		GameWeapon weapon = null;
@@ -546,7 +542,7 @@ public class InventoryControl : MonoBehaviour
 				cell.SetQuantity(0);
 			}
 			cell.SetUnlockLevel(item.unlockLevel, GetPlayerLevel() < item.unlockLevel);
-			cell.SetEquiped(obj.equiped, !RuntimeServices.EqualityOperator(weapon, null) && weapon.melee && inventoryController.IsNeedRepair(weapon, obj));
+			cell.SetEquiped(obj.equiped, !RuntimeServices.EqualityOperator(weapon, null) && weapon.melee && IsNeedRepair(weapon, obj));
 		}
 		cell.Show(true);
 	}
@@ -586,7 +582,6 @@ public class InventoryControl : MonoBehaviour
 
 	internal virtual void ShowSelectedObject()
 	{
-		InventoryControl inventoryController = this;
 		InventoryCell cell = null;
 		InventoryItem item = null;
 		GameWeapon weapon = null;
@@ -613,7 +608,7 @@ public class InventoryControl : MonoBehaviour
 			else
 			{
 				cell.SetQuantity(obj.GetQuantity());
-				cell.SetEquiped(obj.equiped, !RuntimeServices.EqualityOperator(weapon, null) && weapon.melee && inventoryController.IsNeedRepair(weapon, obj));
+				cell.SetEquiped(obj.equiped, !RuntimeServices.EqualityOperator(weapon, null) && weapon.melee && IsNeedRepair(weapon, obj));
 			}
 			isLocked = GetPlayerLevel() < item.unlockLevel;
 			cell.SetUnlockLevel(item.unlockLevel, isLocked);
@@ -704,7 +699,6 @@ public class InventoryControl : MonoBehaviour
 
 	internal virtual void BuyItem()
 	{
-		InventoryControl inventoryController = this;
 		float price = default(float);
 		InventoryObject obj = null;
 		InventoryItem item = null;
@@ -751,7 +745,7 @@ public class InventoryControl : MonoBehaviour
 							MessageControl.ShowAchievementMessage();
 						}
 					}
-					if (inventoryController.IsNeedEquip())
+					if (IsNeedEquip())
 					{
 						Equip(1);
 					}
@@ -853,7 +847,6 @@ public class InventoryControl : MonoBehaviour
 	/// </summary>
 	public virtual void RepairMeleeWeapon(int procent, float price)
 	{
-		InventoryControl inventoryController = this;
 		InventoryObject obj = null;
 		InventoryItem item = null;
 		GameWeapon weapon = null;
@@ -871,7 +864,7 @@ public class InventoryControl : MonoBehaviour
 			weapon = GetWeapon(item);
 			if (!RuntimeServices.EqualityOperator(weapon, null))
 			{
-				obj.SetValue(inventoryController.Repair(weapon, obj, procent));
+				obj.SetValue(Repair(weapon, obj, procent));
 			}
 			AddMoney(-price);
 			AddScores(inventoryIndex);
@@ -1149,7 +1142,7 @@ public class InventoryControl : MonoBehaviour
 
 	internal virtual bool CanEquip(InventoryObject obj)
 	{
-		return (obj.itemIndex >= 0 && items[obj.itemIndex].name != string.Empty && items[obj.itemIndex].unlockLevel <= GetPlayerLevel()) ? true : false;
+		return obj.itemIndex >= 0 && items[obj.itemIndex].name != string.Empty && items[obj.itemIndex].unlockLevel <= GetPlayerLevel();
 	}
 
 	/// <summary>
@@ -1158,7 +1151,6 @@ public class InventoryControl : MonoBehaviour
 	/// </summary>
 	internal virtual bool IsNeedRepair(InventoryObject obj)
 	{
-		InventoryControl inventoryController = this;
 		GameWeapon weapon = null;
 		InventoryItem item = obj.GetItem();
 		int saveShotValue = default(int);
@@ -1175,7 +1167,7 @@ public class InventoryControl : MonoBehaviour
 		{
 			saveShotValue = weapon.GetShotCount();
 			weapon.SetShotCount(obj.GetValue());
-			isNeedRepairValue = !RuntimeServices.EqualityOperator(weapon, null) && inventoryController.IsNeedRepair(weapon, obj);
+			isNeedRepairValue = !RuntimeServices.EqualityOperator(weapon, null) && IsNeedRepair(weapon, obj);
 			weapon.SetShotCount(saveShotValue);
 			return isNeedRepairValue;
 		}
@@ -1346,7 +1338,7 @@ public class InventoryControl : MonoBehaviour
 			weapon = GetWeapon(item);
 			return (weapon.melee || weapon.ranged) ? true : (obj.GetQuantity() == weapon.GetShotMax());
 		}
-		return (item.type != InventoryType.Ammo) ? (obj.GetQuantity() == item.maxQuantity) : (obj.GetQuantity() == item.maxQuantity);
+		return obj.GetQuantity() == item.maxQuantity;
 	}
 
 	/// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class MessageControl : MonoBehaviour
@@ -168,7 +167,7 @@ public class MessageControl : MonoBehaviour
 				
 				// Line breaks in the text decide the background height, e.g. "a\nb" splits into 2
 				// parts, giving a = 1.
-				a = Extensions.get_length (s.Split ("\n"[0])) - 1;
+				a = s.Split ("\n"[0]).Length - 1;
 				msgBack.text = GetMsgBack (a);
 			
 				msgObject.SetActive (true);

@@ -1,6 +1,6 @@
 // Stand-in for the engine's analytics service (records each event and logs one line), the
-// advertisement namespace, and the old script runtime's helpers (Boo.Lang.Runtime.RuntimeServices,
-// UnityScript.Lang.Extensions) that no registry serves. Not the real services.
+// advertisement namespace, and the old script runtime's helpers (Boo.Lang.Runtime.RuntimeServices)
+// that no registry serves. Not the real services.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -42,13 +42,5 @@ namespace Boo.Lang.Runtime
             if (left is UnityEngine.Object || right is UnityEngine.Object) return (left as UnityEngine.Object) == (right as UnityEngine.Object);
             return Equals(left, right);
         }
-    }
-}
-
-namespace UnityScript.Lang
-{
-    public static class Extensions
-    {
-        public static int get_length(Array array) { return array.Length; }
     }
 }

@@ -53,63 +53,63 @@ public class AnalyticsControl : MonoBehaviour {
 
     // set game stats
     public static void SetGameStats(GameManager gameManager, int attemp, LevelState state) {
-	    Dictionary<string,object> test = new Dictionary<string,object>();
+	    Dictionary<string,object> eventData = new Dictionary<string,object>();
         if (disableAnalytics)
             return;
 
         // init analytics
-	    test.Add("version",gameManager.version);
-	    test.Add("play",(AdsControl.IsConnected())? "internet":"offline");
-	    test.Add("build",(Application.genuine)? "source":"cracked");
+	    eventData.Add("version",gameManager.version);
+	    eventData.Add("play",(AdsControl.IsConnected())? "internet":"offline");
+	    eventData.Add("build",(Application.genuine)? "source":"cracked");
 	    // levelIndex is zero-based, so 1 is added before it becomes a level id.
-	    test.Add("level",GetLevelId(gameManager.levelIndex + 1));
-	    test.Add("player_level","lvl" + InventoryControl.GetPlayerLevel());
-	    test.Add("dianomds",InventoryControl.GetBlueDiamond());
-	    test.Add("money",InventoryControl.GetMoney());
-	    test.Add("weapon",gameManager.player.weapon.GetWeaponName());
+	    eventData.Add("level",GetLevelId(gameManager.levelIndex + 1));
+	    eventData.Add("player_level","lvl" + InventoryControl.GetPlayerLevel());
+	    eventData.Add("dianomds",InventoryControl.GetBlueDiamond());
+	    eventData.Add("money",InventoryControl.GetMoney());
+	    eventData.Add("weapon",gameManager.player.weapon.GetWeaponName());
 
 	    // send Unity Analytics
 	    if(state == LevelState.Start) {
-                Analytics.CustomEvent("GameStart", test);
+                Analytics.CustomEvent("GameStart", eventData);
 	    } else {
 	        // Only non-start events carry the attempt bucket. GameStart has no attempt yet.
-	        test.Add("attemp",GetAttempId(attemp));
+	        eventData.Add("attemp",GetAttempId(attemp));
 	        if(state == LevelState.Complete) {
-                    Analytics.CustomEvent("GameComplete", test);
+                    Analytics.CustomEvent("GameComplete", eventData);
 	        } else if(state == LevelState.Exit) {
-                    Analytics.CustomEvent("GameExit", test);
+                    Analytics.CustomEvent("GameExit", eventData);
 	        } else if(state == LevelState.GameOver) {
-                    Analytics.CustomEvent("GameOver", test);
+                    Analytics.CustomEvent("GameOver", eventData);
 	        } else if(state == LevelState.GameEnd) {
-                Analytics.CustomEvent("GameEnd", test);
+                Analytics.CustomEvent("GameEnd", eventData);
 	        } else if(state == LevelState.GameRestart) {
-                    Analytics.CustomEvent("GameRestart", test);
+                    Analytics.CustomEvent("GameRestart", eventData);
 	        } else if(state == LevelState.GameRevival) {
-                    Analytics.CustomEvent("GameRevival", test);
+                    Analytics.CustomEvent("GameRevival", eventData);
 	        }
         }
     }
 
     // 设置分析等级
     public static void SetLevelStats(GameManager gameManager, int attemp) {
-	    Dictionary<string,object> test = new Dictionary<string,object>();
+	    Dictionary<string,object> eventData = new Dictionary<string,object>();
         if (disableAnalytics)
             return;
 
         // init Unity Analytics
-	    test.Add("attemp",GetAttempId(attemp));
-	    test.Add("time",GetTime(gameManager.timer));
-	    test.Add("dianomds",InventoryControl.GetBlueDiamond());
-	    test.Add("money",InventoryControl.GetMoney());
-	    test.Add("sicrets",ScoreControl.GetStashes());
-	    test.Add("enemies",ScoreControl.GetEnemies());
-	    test.Add("chests",ScoreControl.GetChests());
-	    test.Add("weapon",gameManager.player.weapon.GetWeaponName());
-	    test.Add("purchase",StoreControl.purchaseCount);
-	    test.Add("adfinished",AdsControl.finishedCount);
+	    eventData.Add("attemp",GetAttempId(attemp));
+	    eventData.Add("time",GetTime(gameManager.timer));
+	    eventData.Add("dianomds",InventoryControl.GetBlueDiamond());
+	    eventData.Add("money",InventoryControl.GetMoney());
+	    eventData.Add("sicrets",ScoreControl.GetStashes());
+	    eventData.Add("enemies",ScoreControl.GetEnemies());
+	    eventData.Add("chests",ScoreControl.GetChests());
+	    eventData.Add("weapon",gameManager.player.weapon.GetWeaponName());
+	    eventData.Add("purchase",StoreControl.purchaseCount);
+	    eventData.Add("adfinished",AdsControl.finishedCount);
 
 	    // send Unity Analytics
-        Analytics.CustomEvent("end" + GetLevelId(gameManager.levelIndex + 1), test);
+        Analytics.CustomEvent("end" + GetLevelId(gameManager.levelIndex + 1), eventData);
 	    // The level event goes out before the rank, time and weapon events. The store counters are
 	    // reset only after "purchase" has been read into the payload, so moving the reset earlier
 	    // would report 0.
@@ -121,21 +121,21 @@ public class AnalyticsControl : MonoBehaviour {
 
     // set ads stats
     public static void SetAdsStats() {
-	    Dictionary<string,object> test = new Dictionary<string,object>();
+	    Dictionary<string,object> eventData = new Dictionary<string,object>();
         if (disableAnalytics)
 	        return;
 
         // init Unity Analytics
-	    test.Add("adshowed",AdsControl.showedCount);
-	    test.Add("adfinished",AdsControl.finishedCount);
-	    test.Add("adnotready",AdsControl.notReadyCount);
-	    test.Add("adskipped",AdsControl.skippedCount);
-	    test.Add("adfailed",AdsControl.failedCount);
+	    eventData.Add("adshowed",AdsControl.showedCount);
+	    eventData.Add("adfinished",AdsControl.finishedCount);
+	    eventData.Add("adnotready",AdsControl.notReadyCount);
+	    eventData.Add("adskipped",AdsControl.skippedCount);
+	    eventData.Add("adfailed",AdsControl.failedCount);
 	    // The string is the inverse of the connection check: "true" means offline.
-	    test.Add("offline",(AdsControl.IsConnected())? "false":"true");
+	    eventData.Add("offline",(AdsControl.IsConnected())? "false":"true");
 
 	    // send Unity Analytics
-	    Analytics.CustomEvent("VideoAds", test);
+	    Analytics.CustomEvent("VideoAds", eventData);
 
 	    // reset ads control
 	    AdsControl.ResetStats();
@@ -143,102 +143,102 @@ public class AnalyticsControl : MonoBehaviour {
 
     // set purchase stats
     public static void SetPurchaseStats(string name) {
-	    Dictionary<string,object> test = new Dictionary<string,object>();
+	    Dictionary<string,object> eventData = new Dictionary<string,object>();
         if (disableAnalytics)
 	        return;
 
         // init Unity Analytics
-	    test.Add("version",GameManager.game.version);
-	    test.Add("level",GetLevelId(GameManager.game.levelIndex + 1));
-	    test.Add("item",name);
+	    eventData.Add("version",GameManager.game.version);
+	    eventData.Add("level",GetLevelId(GameManager.game.levelIndex + 1));
+	    eventData.Add("item",name);
 
 	    // send analytics
-	    Analytics.CustomEvent("purchase", test);
+	    Analytics.CustomEvent("purchase", eventData);
 
 	    // reset store
 	    StoreControl.ResetStats();
     }
 
     public static void SetGameStoreStats(string callName, string packName, int packNo) {
-	    Dictionary<string,object> test = new Dictionary<string,object>();
+	    Dictionary<string,object> eventData = new Dictionary<string,object>();
         if (disableAnalytics)
 	        return;
 
         // init Unity Analytics
-	    test.Add("version",GameManager.game.version);
-	    test.Add("level",GetLevelId(GameManager.game.levelIndex + 1));
-	    test.Add("call",callName);
+	    eventData.Add("version",GameManager.game.version);
+	    eventData.Add("level",GetLevelId(GameManager.game.levelIndex + 1));
+	    eventData.Add("call",callName);
 	    // The pack number is left out of the payload when it is zero or negative.
 	    if(packNo > 0)
-	        test.Add("packno",packNo);
+	        eventData.Add("packno",packNo);
 
 	    // send analytics
-        Analytics.CustomEvent("GameStore" + packName, test);
+        Analytics.CustomEvent("GameStore" + packName, eventData);
 
 	    // reset store
 	    StoreControl.ResetStats();
     }
 
     public static void SetRateItStats(GameManager gameManager, string rateId, bool activate) {
-	    Dictionary<string,object> test = new Dictionary<string,object>();
+	    Dictionary<string,object> eventData = new Dictionary<string,object>();
         if (disableAnalytics)
 	        return;
 
-	    test.Add("level",GetLevelId(gameManager.levelIndex + 1));
-	    test.Add("activate",(activate == false)? "no":"yes");
-	    test.Add("version",gameManager.version);
+	    eventData.Add("level",GetLevelId(gameManager.levelIndex + 1));
+	    eventData.Add("activate",(activate == false)? "no":"yes");
+	    eventData.Add("version",gameManager.version);
 
         // The rate prompt id is appended to the event name, giving one event per prompt.
-        Analytics.CustomEvent("OldGoldRateIt" + rateId, test);
+        Analytics.CustomEvent("OldGoldRateIt" + rateId, eventData);
     }
 
     public static void SetFacebookItStats(GameManager gameManager, bool activate) {
-	    Dictionary<string,object> test = new Dictionary<string,object>();
+	    Dictionary<string,object> eventData = new Dictionary<string,object>();
         if (disableAnalytics)
 	        return;
 
-	    test.Add("level",GetLevelId(gameManager.levelIndex + 1));
-	    test.Add("activate",(activate == false)? "no":"yes");
-	    test.Add("version",gameManager.version);
+	    eventData.Add("level",GetLevelId(gameManager.levelIndex + 1));
+	    eventData.Add("activate",(activate == false)? "no":"yes");
+	    eventData.Add("version",gameManager.version);
 
         // send Unity Analytics
-        Analytics.CustomEvent("OldGoldFacebookIt", test);
+        Analytics.CustomEvent("OldGoldFacebookIt", eventData);
     }
 
     public static void SetVKItStats(GameManager gameManager, bool activate) {
-	    Dictionary<string,object> test = new Dictionary<string,object>();
+	    Dictionary<string,object> eventData = new Dictionary<string,object>();
         if (disableAnalytics)
 	        return;
 
-	    test.Add("level",GetLevelId(gameManager.levelIndex + 1));
-	    test.Add("activate",(activate == false)? "no":"yes");
-	    test.Add("version",gameManager.version);
+	    eventData.Add("level",GetLevelId(gameManager.levelIndex + 1));
+	    eventData.Add("activate",(activate == false)? "no":"yes");
+	    eventData.Add("version",gameManager.version);
 
         // send Unity Analytics
-        Analytics.CustomEvent("OldGoldVKIt", test);
+        Analytics.CustomEvent("OldGoldVKIt", eventData);
     }
 
     public static void SetInvalidReceiptStats() {
-	    Dictionary<string,object> test = new Dictionary<string,object>();
+	    Dictionary<string,object> eventData = new Dictionary<string,object>();
         if (disableAnalytics)
 	        return;
-	    test.Add("version",GameManager.game.version);
-	    test.Add("level",GetLevelId(GameManager.game.levelIndex + 1));
+	    eventData.Add("version",GameManager.game.version);
+	    eventData.Add("level",GetLevelId(GameManager.game.levelIndex + 1));
 
         // send Unity Analytics
-        Analytics.CustomEvent("InvalidReceipt", test);
+        Analytics.CustomEvent("InvalidReceipt", eventData);
     }
 
     public static void SetHackedBuyStats() {
-	    Dictionary<string,object> test = new Dictionary<string,object>();
+	    Dictionary<string,object> eventData = new Dictionary<string,object>();
         if (disableAnalytics)
 	        return;
 
-	    test.Add("version",GameManager.game.version);
-	    test.Add("level",GetLevelId(GameManager.game.levelIndex + 1));
+	    eventData.Add("version",GameManager.game.version);
+	    eventData.Add("level",GetLevelId(GameManager.game.levelIndex + 1));
 
         // send Unity Analytics
-        Analytics.CustomEvent("HackedBuy", test);
+        Analytics.CustomEvent("HackedBuy", eventData);
     }
 
     // set rank stats
@@ -246,106 +246,106 @@ public class AnalyticsControl : MonoBehaviour {
 	    // Each group of 15 level indices forms one dungeon. For example, index 31 gives dungeon 2,
 	    // so the event is named "Rank2".
 	    int dungeon = GameManager.game.levelIndex / 15;
-	    Dictionary<string,object> test = new Dictionary<string,object>();
+	    Dictionary<string,object> eventData = new Dictionary<string,object>();
         if (disableAnalytics)
 	        return;
 
         // init Unity Analytics
-	    test.Add("version",GameManager.game.version);
-	    test.Add("level",GetLevelId(GameManager.game.levelIndex + 1));
-        test.Add("tile", GameManager.GetDugeonTiles(dungeon));
-	    test.Add("rank",GameMechanics.GetPlayerRank(GameManager.game.GetDungeonStars(dungeon)));
-	    test.Add("stars",GameManager.game.GetDungeonStars(dungeon));
+	    eventData.Add("version",GameManager.game.version);
+	    eventData.Add("level",GetLevelId(GameManager.game.levelIndex + 1));
+        eventData.Add("tile", GameManager.GetDugeonTiles(dungeon));
+	    eventData.Add("rank",GameMechanics.GetPlayerRank(GameManager.game.GetDungeonStars(dungeon)));
+	    eventData.Add("stars",GameManager.game.GetDungeonStars(dungeon));
 
 	    // send analytics
-        Analytics.CustomEvent("Rank" + dungeon, test);
+        Analytics.CustomEvent("Rank" + dungeon, eventData);
     }
 
     // set time stats
     public static void SetTimeStats() {
 	    int hour;
-	    Dictionary<string,object> test = new Dictionary<string,object>();
+	    Dictionary<string,object> eventData = new Dictionary<string,object>();
 
 	    if (disableAnalytics)
 	        return;
 
 	    // set text time
 	    hour = DateTime.Now.Hour;
-	    test.Add("hours","h" + hour);
+	    eventData.Add("hours","h" + hour);
 	    // DateTime.Now gives local hours 0 to 23, so one branch always fires. The labels are
 	    // end-exclusive except the last: hour 16 to 19 goes to "PlayTime16-20", and 20 to 23 goes
 	    // to "PlayTime20-23".
 	    if(hour >= 20) {
-            Analytics.CustomEvent("PlayTime20-23", test);
+            Analytics.CustomEvent("PlayTime20-23", eventData);
 	    } else if(hour >= 16) {
-            Analytics.CustomEvent("PlayTime16-20", test);
+            Analytics.CustomEvent("PlayTime16-20", eventData);
 	    } else if(hour >= 12) {
-            Analytics.CustomEvent("PlayTime12-16", test);
+            Analytics.CustomEvent("PlayTime12-16", eventData);
 	    } else if(hour >= 8) {
-            Analytics.CustomEvent("PlayTime08-12", test);
+            Analytics.CustomEvent("PlayTime08-12", eventData);
 	    } else if(hour >= 4) {
-            Analytics.CustomEvent("PlayTime04-08", test);
+            Analytics.CustomEvent("PlayTime04-08", eventData);
 	    } else if(hour >= 0) {
-            Analytics.CustomEvent("PlayTime00-04", test);
+            Analytics.CustomEvent("PlayTime00-04", eventData);
 	    }
     }
 
     // set weapon stats
     public static void SetWeaponStats() {
-	    Dictionary<string,object> test = new Dictionary<string,object>();
+	    Dictionary<string,object> eventData = new Dictionary<string,object>();
 
 	    if (disableAnalytics)
 	        return;
 
 	    // init Unity Analytics
-	    test.Add("totalDaggers",ScoreControl.GetTotalDaggers());
-	    test.Add("totalBows",ScoreControl.GetTotalBows());
-	    test.Add("totalSwords",ScoreControl.GetTotalSwords());
-	    test.Add("totalMaces",ScoreControl.GetTotalMaces());
-	    test.Add("totalStaffs",ScoreControl.GetTotalStaffs());
-	    test.Add("totalSpears",ScoreControl.GetTotalSpears());
+	    eventData.Add("totalDaggers",ScoreControl.GetTotalDaggers());
+	    eventData.Add("totalBows",ScoreControl.GetTotalBows());
+	    eventData.Add("totalSwords",ScoreControl.GetTotalSwords());
+	    eventData.Add("totalMaces",ScoreControl.GetTotalMaces());
+	    eventData.Add("totalStaffs",ScoreControl.GetTotalStaffs());
+	    eventData.Add("totalSpears",ScoreControl.GetTotalSpears());
 
 	    // send analytics
-        Analytics.CustomEvent("TotalWeapons", test);
+        Analytics.CustomEvent("TotalWeapons", eventData);
     }
 
     // set game service stats
     public static void SetGameServiceStats(GameManager gameManager, string StatName) {
-	    Dictionary<string,object> test = new Dictionary<string,object>();
+	    Dictionary<string,object> eventData = new Dictionary<string,object>();
 
 	    if (disableAnalytics)
 	        return;
 
         // init Unity Analytics
-	    test.Add("level",GetLevelId(gameManager.levelIndex + 1));
+	    eventData.Add("level",GetLevelId(gameManager.levelIndex + 1));
 	    // The dark level is reported through the same id format, but it is based on darkLevelIndex
 	    // rather than levelIndex.
-	    test.Add("darkLevel",GetLevelId(gameManager.darkLevelIndex + 1));
-	    test.Add("version",gameManager.version);
+	    eventData.Add("darkLevel",GetLevelId(gameManager.darkLevelIndex + 1));
+	    eventData.Add("version",gameManager.version);
 
 	    // send analytics
-        Analytics.CustomEvent(StatName, test);
+        Analytics.CustomEvent(StatName, eventData);
     }
 
     // set dark level stats
     public static void SetDarkLevelStats(GameManager gameManager) {
-        Dictionary<string, object> test = new Dictionary<string, object>();
+        Dictionary<string, object> eventData = new Dictionary<string, object>();
         if (disableAnalytics)
             return;
 
         // init Unity Analytics
-        test.Add("time",GetTime(gameManager.timer));
-        test.Add("dianomds",InventoryControl.GetBlueDiamond());
-        test.Add("money",InventoryControl.GetMoney());
-        test.Add("sicrets",ScoreControl.GetStashes());
-        test.Add("enemies",ScoreControl.GetEnemies());
-        test.Add("chests",ScoreControl.GetChests());
-        test.Add("weapon",gameManager.player.weapon.GetWeaponName());
-        test.Add("purchase",StoreControl.purchaseCount);
-        test.Add("adfinished",AdsControl.finishedCount);
+        eventData.Add("time",GetTime(gameManager.timer));
+        eventData.Add("dianomds",InventoryControl.GetBlueDiamond());
+        eventData.Add("money",InventoryControl.GetMoney());
+        eventData.Add("sicrets",ScoreControl.GetStashes());
+        eventData.Add("enemies",ScoreControl.GetEnemies());
+        eventData.Add("chests",ScoreControl.GetChests());
+        eventData.Add("weapon",gameManager.player.weapon.GetWeaponName());
+        eventData.Add("purchase",StoreControl.purchaseCount);
+        eventData.Add("adfinished",AdsControl.finishedCount);
 
         // send Unity Analytics
-        Analytics.CustomEvent("dark" + GetLevelId(gameManager.darkLevelIndex + 1), test);
+        Analytics.CustomEvent("dark" + GetLevelId(gameManager.darkLevelIndex + 1), eventData);
         // Uses the same follow-up order as SetLevelStats, so the store counters are reset only
         // after they have been sent in the dark-level event.
         SetRankStats();

@@ -375,14 +375,14 @@ public class EditorControl : MonoBehaviour {
     return level.level;
   }
 
-  internal virtual void SetPreviewMode(bool priview) {
+  internal virtual void SetPreviewMode(bool preview) {
     GameObject obj = level.FindObject("PlayerStart");
 
     // Если нет точки старта то предпросмотр не можем
     if (obj == null)
       return;
 
-    if (priview) {    //Если предпросмотр
+    if (preview) {    //Если предпросмотр
       playerStart = level.FindObject("PlayerStart").transform;
 
       ShowObjectGizmo(null);
@@ -409,10 +409,10 @@ public class EditorControl : MonoBehaviour {
       }
     }
 
-    editorCamera.gameObject.SetActive(!priview);
-    grid.SetActive(!priview);
-    canvas.SetActive(!priview);
-    previewMode = priview;
+    editorCamera.gameObject.SetActive(!preview);
+    grid.SetActive(!preview);
+    canvas.SetActive(!preview);
+    previewMode = preview;
   }
 
   internal virtual IEnumerator ShowFileDialog(String title) {
@@ -532,7 +532,7 @@ public class EditorControl : MonoBehaviour {
     bool ctrlKey = Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl);
     bool shiftKey = Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift);
     bool altKey = Input.GetKey(KeyCode.LeftAlt) || Input.GetKey(KeyCode.RightAlt);
-    bool key1 = default(bool);
+    bool copyKey = default(bool);
 
     // Enter toggles preview even while previewing. Holding Ctrl starts the preview with enemies
     // ignored.
@@ -553,12 +553,12 @@ public class EditorControl : MonoBehaviour {
       guiEnabled = EventSystem.current.IsPointerOverGameObject();
       if (createMode || guiEnabled) {
         autoCopy = false;
-        key1 = false;
+        copyKey = false;
         rotateMode = false;
       } else {
         // In auto-copy mode, copying and auto-rotation stay on without Shift or Ctrl held. Both
         // are forced off while the object list is open or the pointer is over UI.
-        key1 = shiftKey || autoCopy;
+        copyKey = shiftKey || autoCopy;
         rotateMode = ctrlKey || autoCopy;
       }
 
@@ -607,7 +607,7 @@ public class EditorControl : MonoBehaviour {
           if (altKey)
             autoCopy = !autoCopy; // Переключение автокопирования
           else
-            TransformSelectedObject(!createMode && key1, rotateMode);
+            TransformSelectedObject(!createMode && copyKey, rotateMode);
 
           if (!autoCopy) {
             SelectObject(null);
@@ -619,7 +619,7 @@ public class EditorControl : MonoBehaviour {
           MoveCursorObject(Input.mousePosition.x, Input.mousePosition.y, rotateMode);
           // The original stays visible only when the drop will copy it. Otherwise it is hidden so
           // that only the cursor clone shows where it is moving.
-          selectedObject.SetActive(!createMode && key1);
+          selectedObject.SetActive(!createMode && copyKey);
         }
 
         // Селекция обьекта
@@ -667,8 +667,8 @@ public class EditorFileDialog : MonoBehaviour {
     String[] files = Directory.GetFiles(filePath, fileFilter);
     int childCount = uiFileList.transform.childCount;
     GameObject proto = uiFileList.transform.GetChild(0).gameObject;
-    GameObject tmp = null;
-    Text tmpText = null;
+    GameObject fileItem = null;
+    Text fileText = null;
 
     uiTile.text = title;
     uiFile.text = fileName;
@@ -680,16 +680,16 @@ public class EditorFileDialog : MonoBehaviour {
     uiDialog.SetActive(true);
 
     for (int i = 0; i < files.Length; i++) {
-      tmp = Instantiate(proto);
+      fileItem = Instantiate(proto);
       // The copy is parented beside the prototype so that it appears in the same list layout.
-      tmp.transform.SetParent(proto.transform.parent);
-      tmp.name = proto.name;
-      tmp.SetActive(true);
+      fileItem.transform.SetParent(proto.transform.parent);
+      fileItem.name = proto.name;
+      fileItem.SetActive(true);
 
-      tmpText = (Text)tmp.GetComponentInChildren(typeof(Text));
-      tmpText.text = Path.GetFileName(files[i]);
+      fileText = (Text)fileItem.GetComponentInChildren(typeof(Text));
+      fileText.text = Path.GetFileName(files[i]);
 
-      ((Button)tmp.GetComponent(typeof(Button))).onClick.AddListener(SetFileName(tmpText.text));
+      ((Button)fileItem.GetComponent(typeof(Button))).onClick.AddListener(SetFileName(fileText.text));
     }
 
     while (uiDialog.activeSelf)

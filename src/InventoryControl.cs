@@ -508,13 +508,13 @@ public class InventoryControl : MonoBehaviour
 	/// </summary>
 	public static void UpdateShopNewItemCount()
 	{
-		int oldCounts = 0;
-		oldCounts += control.GetShopNewItemCount(control.meleeShop, 1);
-		oldCounts += control.GetShopNewItemCount(control.rangedShop, 2);
-		oldCounts += control.GetShopNewItemCount(control.magicShop, 3);
-		oldCounts += control.GetShopNewItemCount(control.itemsShop, 4);
-		oldCounts += control.GetShopNewItemCount(control.armorShop, 5);
-		control.SetNewCount(0, oldCounts);
+		int newItems = 0;
+		newItems += control.GetShopNewItemCount(control.meleeShop, 1);
+		newItems += control.GetShopNewItemCount(control.rangedShop, 2);
+		newItems += control.GetShopNewItemCount(control.magicShop, 3);
+		newItems += control.GetShopNewItemCount(control.itemsShop, 4);
+		newItems += control.GetShopNewItemCount(control.armorShop, 5);
+		control.SetNewCount(0, newItems);
 	}
 
 	internal virtual void ShowInventoryObject(InventoryObject obj)
@@ -702,8 +702,8 @@ public class InventoryControl : MonoBehaviour
 		float price = default(float);
 		InventoryObject obj = null;
 		InventoryItem item = null;
-		bool isFirstItemEquation = default(bool);
-		int weaponIndex = default(int);
+		bool isFirstPurchase = default(bool);
+		int collectCount = default(int);
 		if (shopIndex < 0 || shopIndex >= shop.Length)
 		{
 			return;
@@ -730,16 +730,16 @@ public class InventoryControl : MonoBehaviour
 						AddBlueDiamonds(-price);
 					}
 					// True only for the first purchase since this item was selected.
-					isFirstItemEquation = selectedQuantity == 0;
+					isFirstPurchase = selectedQuantity == 0;
 					selectedQuantity += obj.GetQuantity();
 					if (item.type == InventoryType.Weapon)
 					{
 						// The collect-achievement count is taken before the unlock, so the message
 						// only shows when this purchase raised it.
-						weaponIndex = PlayerProfileControl.AchievementCollectCount();
+						collectCount = PlayerProfileControl.AchievementCollectCount();
 						player.weapon.UnlockWeapon(item.weaponIndex);
 						PlayerProfileControl.UpdateAchievements();
-						if (weaponIndex != PlayerProfileControl.AchievementCollectCount())
+						if (collectCount != PlayerProfileControl.AchievementCollectCount())
 						{
 							PlayerProfileControl.UpdateNewCollectCount();
 							MessageControl.ShowAchievementMessage();
@@ -749,7 +749,7 @@ public class InventoryControl : MonoBehaviour
 					{
 						Equip(1);
 					}
-					if (isFirstItemEquation)
+					if (isFirstPurchase)
 					{
 						AnalyticsControl.SetPurchaseStats(item.name);
 					}
@@ -1154,7 +1154,7 @@ public class InventoryControl : MonoBehaviour
 		GameWeapon weapon = null;
 		InventoryItem item = obj.GetItem();
 		int saveShotValue = default(int);
-		bool isNeedRepairValue = default(bool);
+		bool needRepair = default(bool);
 		if (!RuntimeServices.EqualityOperator(item, null))
 		{
 			weapon = GetWeapon(item);
@@ -1167,9 +1167,9 @@ public class InventoryControl : MonoBehaviour
 		{
 			saveShotValue = weapon.GetShotCount();
 			weapon.SetShotCount(obj.GetValue());
-			isNeedRepairValue = !RuntimeServices.EqualityOperator(weapon, null) && IsNeedRepair(weapon, obj);
+			needRepair = !RuntimeServices.EqualityOperator(weapon, null) && IsNeedRepair(weapon, obj);
 			weapon.SetShotCount(saveShotValue);
-			return isNeedRepairValue;
+			return needRepair;
 		}
 	}
 
@@ -1912,11 +1912,11 @@ public class InventoryControl : MonoBehaviour
 	/// </summary>
 	public static bool PickupToInventory(int index, int quantity)
 	{
-		bool addToInventoryValue = default(bool);
+		bool added = default(bool);
 		int weaponIndex = default(int);
 		weaponIndex = control.player.weapon.weaponIndex;
-		addToInventoryValue = control.AddToInventory(index, quantity);
-		if (addToInventoryValue)
+		added = control.AddToInventory(index, quantity);
+		if (added)
 		{
 			if (control.IsNeedEquip())
 			{
@@ -1925,7 +1925,7 @@ public class InventoryControl : MonoBehaviour
 			control.UpdatePlayer();
 			control.ChangeWeapon(weaponIndex);
 		}
-		return addToInventoryValue;
+		return added;
 	}
 
 	public static void RepairWeaponInventory(int procent, float price)

@@ -132,12 +132,12 @@ public class InventoryObject
 
     	virtual internal float GetWeaponRepairPrice()
     	{
-			InventoryItem i = GetItem();
+			InventoryItem item = GetItem();
 			float price;
 			// Repair costs a quarter of the item price plus 5 per unit of weaponAmmo; a price of
 			// 40 and ammo 3 give 10 + 15 = 25.
-			price = Mathf.Round(i.GetPrice()/4);
-       		return Mathf.Round(price + Mathf.Round(5 * i.weaponAmmo));
+			price = Mathf.Round(item.GetPrice()/4);
+       		return Mathf.Round(price + Mathf.Round(5 * item.weaponAmmo));
     	}
 
 	virtual internal void RemoveItemObject()

@@ -148,7 +148,7 @@ public class MessageControl : MonoBehaviour
   
 	public virtual void Update ()
 	{
-		int a;
+		int lineBreaks;
 		int i;
 		string s;
 		
@@ -166,9 +166,9 @@ public class MessageControl : MonoBehaviour
 				msgText.text = s;
 				
 				// Line breaks in the text decide the background height, e.g. "a\nb" splits into 2
-				// parts, giving a = 1.
-				a = s.Split ("\n"[0]).Length - 1;
-				msgBack.text = GetMsgBack (a);
+				// parts, giving lineBreaks = 1.
+				lineBreaks = s.Split ("\n"[0]).Length - 1;
+				msgBack.text = GetMsgBack (lineBreaks);
 			
 				msgObject.SetActive (true);
 				isShowMessage = true;

@@ -27,8 +27,8 @@ public class MoreMoneyControl : MonoBehaviour
   
   public static void Execute (int q, bool money, GameObject p)
   {
-    string str = null;
-    string str2 = null;
+    string caption = null;
+    string message = null;
 
     // Calls before Init has run are ignored, since control is not yet set.
     if (needInit)
@@ -36,8 +36,8 @@ public class MoreMoneyControl : MonoBehaviour
     
     if (money)
     {
-      str = "Get Money";
-      str2 = "You need more money!";
+      caption = "Get Money";
+      message = "You need more money!";
 
       control.backgroundMoney.SetActive (true);
       control.iconMoney.SetActive (true);
@@ -46,8 +46,8 @@ public class MoreMoneyControl : MonoBehaviour
     }
     else
     {
-      str = "Get Diamonds";
-      str2 = "You need more diamonds!";
+      caption = "Get Diamonds";
+      message = "You need more diamonds!";
       
       control.backgroundMoney.SetActive (false);
       control.iconMoney.SetActive (false);
@@ -58,8 +58,8 @@ public class MoreMoneyControl : MonoBehaviour
     
     // Caller's object is hidden while the prompt is up and restored when it closes.
     parent = p;
-    control.menu.SetMenuItemText ("Get", str);
-    control.text.text = LanguageControl.Translate (str2);
+    control.menu.SetMenuItemText ("Get", caption);
+    control.text.text = LanguageControl.Translate (message);
     // Concatenation with an empty string turns the amount into text.
     control.quantity.text = RuntimeServices.op_Addition (string.Empty, q);
      

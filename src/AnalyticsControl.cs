@@ -90,7 +90,7 @@ public class AnalyticsControl : MonoBehaviour {
         }
     }
 
-    // 设置分析等级
+    // set level stats
     public static void SetLevelStats(GameManager gameManager, int attemp) {
 	    Dictionary<string,object> eventData = new Dictionary<string,object>();
         if (disableAnalytics)

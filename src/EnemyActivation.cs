@@ -45,7 +45,7 @@ public class EnemyActivation : MonoBehaviour
 		GameObject prefab = null;
 		int index = 0;
 		
-		//Jika spesifik prefab index di tentukan
+		//if a specific prefab index is given
 		if (enemyIndex >= 0) index = enemyIndex;
 		else index = prefabIndex;
 		

@@ -55,7 +55,7 @@ public class PortalControl : MonoBehaviour {
         Vector3 position = obj.transform.position;
         // The small lift above the spawn point probably keeps the object from starting inside the
         // ground.
-        position.y += 0.01f;//plus zero point-zero-one
+        position.y += 0.01f;
         obj.transform.position = position;
 
         Vector3 angles = obj.transform.localEulerAngles;
